@@ -14,6 +14,7 @@ namespace DXPresentation {
 	using Microsoft.DirectX.Direct3D;
 
 	using Microsoft.DirectX.AudioVideoPlayback;
+	using Font = System.Drawing.Font;
 
 	public partial class MainForm : System.Windows.Forms.Form {
 		private void webToolStripButtonUpdate_Click(object sender, System.EventArgs e) {
@@ -627,7 +628,7 @@ namespace DXPresentation {
 				}
 				this.Focus();
 				System.Drawing.Bitmap bmp = taldevia.nyklib.CaptureWindow(theContainer.Handle);
-				string outPath = path + @"\slide_" + fileCounter.ToString().PadLeft(5, '0') + @".png";
+				string outPath = Path.Combine(path, "slide_" + fileCounter.ToString().PadLeft(5, '0') + @".png");
 				bmp.Save(outPath, System.Drawing.Imaging.ImageFormat.Png);
 				bmp.Dispose();
 				se.effect = seEffect;
@@ -655,7 +656,7 @@ namespace DXPresentation {
 			cForm.textEditorArgTextBox.Text = textEditorArg;
 			cForm.textEditorPathTextBox.Text = textEditorPath;
 
-			if (taldeviaLanguage.GetLang() == taldeviaLanguage.LANG.JAPANESE) {
+			if (taldeviaLanguage.GetLang() == taldeviaLanguage.Langs.SJIS) {
 				cForm.comboBox1.Text = "Japanese";
 			} else {
 				cForm.comboBox1.Text = "English";
@@ -679,7 +680,7 @@ namespace DXPresentation {
 			if (!bSideShow) {
 				return;
 			}
-			this.SideShowDirectory = this.exePath + @"\DXP_SIDESHOW_TMP";
+			this.SideShowDirectory = Path.Combine(this.exePath, "DXP_SIDESHOW_TMP");
 			if (Directory.Exists(SideShowDirectory)) {
 				return;
 			} else {
@@ -695,7 +696,7 @@ namespace DXPresentation {
 			return false;
 		}
 		void RemoveSideShowExitFile() {
-			string qName = this.exePath + @"\_REQUEST_SIDESHOW_QUIT";
+			string qName = Path.Combine(this.exePath, "_REQUEST_SIDESHOW_QUIT");
 			File.Delete(qName);
 		}
 
@@ -811,7 +812,7 @@ namespace DXPresentation {
 			}
 			headerFont.Dispose();
 
-			bmp2.Save(this.SideShowDirectory + @"\_out.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+			bmp2.Save(Path.Combine(this.SideShowDirectory, "_out.bmp"), System.Drawing.Imaging.ImageFormat.Bmp);
 			bmp2.Dispose();
 			ig2.Dispose();
 
@@ -820,14 +821,14 @@ namespace DXPresentation {
 			}
 			pSideShow = new System.Diagnostics.Process();
 			try {
-				pSideShow.StartInfo.FileName = exePath + @"\DXPSideShow.exe";
+				pSideShow.StartInfo.FileName = Path.Combine(exePath, "DXPSideShow.exe");
 				pSideShow.StartInfo.Arguments = "start";
 				pSideShow.StartInfo.CreateNoWindow = true;
 				pSideShow.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 				pSideShow.EnableRaisingEvents = true;
 				pSideShow.Start();
 			} catch {
-				MessageBox.Show("Can't Execute " + exePath + @"\DXPSideShow.exe");
+				MessageBox.Show("Can't Execute " + Path.Combine(exePath, "DXPSideShow.exe"));
 			}
 		}
 		void setCountDown(bool val) {

@@ -21,7 +21,7 @@ namespace DXPresentation
 	    {
 		    try
 		    {
-			    writer = new StreamWriter( folder + "\\" + iniFileName , false , taldeviaLanguage.GetEncoding());
+			    writer = new StreamWriter( Path.Combine( folder, iniFileName ) , false , taldeviaLanguage.GetEncoding());
 		    }
 		    catch
 		    {
@@ -138,7 +138,7 @@ namespace DXPresentation
 	    {
 		    try
 		    {
-			    reader = new StreamReader( folder + "\\" + iniFileName , taldeviaLanguage.GetEncoding() );
+			    reader = new StreamReader( Path.Combine( folder, iniFileName ) , taldeviaLanguage.GetEncoding() );
 		    }
 		    catch
 		    {

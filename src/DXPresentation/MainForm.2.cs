@@ -468,7 +468,7 @@ namespace DXPresentation
             {
                 return false;
             }
-            if (se.treeMode == CSlideElement.RenderModes.DISABLE)
+            if (se.treeMode == CSlideElement.TREEMODE.NONE)
             {
                 return false;
             }
@@ -482,7 +482,7 @@ namespace DXPresentation
             {
                 return 0;
             }
-            if (se.treeMode == CSlideElement.RenderModes.DISABLE)
+            if (se.treeMode == CSlideElement.TREEMODE.NONE)
             {
                 return 0;
             }

@@ -11,7 +11,6 @@ namespace DXPresentation
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private int oldTexturePage;
 
         private void loadNowTexture(int p)
         {
@@ -488,6 +487,7 @@ namespace DXPresentation
             fileLoadArg arg = new fileLoadArg();
             arg.page = page;
             arg.dir = dir;
+            this.backgroundWorker_fileLoad.RunWorkerAsync(arg);
             return true;
         }
 

@@ -4,6 +4,17 @@ namespace DXPresentation
 {
     public partial class MainForm : Form
     {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -125,7 +136,7 @@ namespace DXPresentation
             this.next14ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.next15ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.videoPanel = new System.Windows.Forms.Panel();
-            this.webBrowser = new System.Windows.Forms.WebBrowser2();
+            this.webBrowser = new System.Windows.Forms.WebBrowser();
             this.pictureBox = new System.Windows.Forms.PictureBox();
             this.timer_Rendering = new System.Windows.Forms.Timer(this.components);
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
@@ -147,8 +158,8 @@ namespace DXPresentation
             // 
             // theContainer.BottomToolStripPanel
             // 
-            this.theContainer.BottomToolStripPanel.Controls.Add(this.toolStripExpressBar);
             this.theContainer.BottomToolStripPanel.Controls.Add(this.menuStrip1);
+            this.theContainer.BottomToolStripPanel.Controls.Add(this.toolStripExpressBar);
             this.theContainer.BottomToolStripPanel.Controls.Add(this.webToolStrip);
             this.theContainer.BottomToolStripPanel.Controls.Add(this.toolStripVideo);
             // 
@@ -1111,6 +1122,10 @@ namespace DXPresentation
             resources.ApplyResources(this.openFileDialog1, "openFileDialog1");
             this.openFileDialog1.FileOk += new System.ComponentModel.CancelEventHandler(this.openFileDialog1_FileOk);
             // 
+            // backgroundWorker_fileLoad
+            // 
+            this.backgroundWorker_fileLoad.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker_fileLoad_DoWork);
+            // 
             // timer_Autoplay
             // 
             this.timer_Autoplay.Tick += new System.EventHandler(this.timer_Autoplay_Tick);
@@ -1170,5 +1185,133 @@ namespace DXPresentation
             this.ResumeLayout(false);
 
         }
+
+        private System.Windows.Forms.ToolStripContainer theContainer;
+        private System.Windows.Forms.ToolStrip webToolStrip;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonSlideBack;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonSlideForward;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator18;
+        private System.Windows.Forms.ToolStripComboBox webToolStripComboBoxURI;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonGo;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator19;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonGoBack;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonGoForward;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonStop;
+        private System.Windows.Forms.ToolStripButton webToolStripButtonUpdate;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator20;
+        private System.Windows.Forms.ToolStripSplitButton webToolStripSplitButton;
+        private System.Windows.Forms.ToolStripMenuItem fullscreenoffToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator13;
+        private System.Windows.Forms.ToolStripMenuItem web400ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web200ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web175ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web150ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web125ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator24;
+        private System.Windows.Forms.ToolStripMenuItem web100ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator23;
+        private System.Windows.Forms.ToolStripMenuItem web75ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web50ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem web25ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator21;
+        private System.Windows.Forms.ToolStripLabel webToolStripLabelProgress;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator22;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel4;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel5;
+        private System.Windows.Forms.ToolStrip toolStripVideo;
+        private System.Windows.Forms.ToolStripTextBox toolStripTextBoxVideoStat;
+        private System.Windows.Forms.ToolStripTextBox toolStripTextBoxVideoCurrentTime;
+        private System.Windows.Forms.ToolStripTextBox toolStripTextBoxVideoRemainTime;
+        private System.Windows.Forms.ToolStripButton toolStripButtonTop;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator14;
+        private System.Windows.Forms.ToolStripButton toolStripButtonMinus;
+        private System.Windows.Forms.ToolStripButton toolStripButtonPlus;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator11;
+        private System.Windows.Forms.ToolStripButton toolStripButtonPlay;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator12;
+        private System.Windows.Forms.ToolStripButton toolStripButtonRev2;
+        private System.Windows.Forms.ToolStripButton toolStripButtonRev;
+        private System.Windows.Forms.ToolStripButton toolStripButtonForward;
+        private System.Windows.Forms.ToolStripButton toolStripButtonFoward2;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
+        private System.Windows.Forms.ToolStripProgressBar toolStripProgressBarVideo;
+        private System.Windows.Forms.ToolStrip toolStripExpressBar;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel2;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator10;
+        private System.Windows.Forms.ToolStripTextBox expressBar_toolStripTextBox;
+        private System.Windows.Forms.ToolStripButton expressBar_toolStripButtonAdd;
+        private System.Windows.Forms.ToolStripButton expressBar_toolStripButtonCancel;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator15;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel3;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator17;
+        private System.Windows.Forms.MenuStrip menuStrip1;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem reloadToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem launchEditorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exportToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem exportToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem allFramesToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator8;
+        private System.Windows.Forms.ToolStripMenuItem spotLightToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
+        private System.Windows.Forms.ToolStripMenuItem autorunToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem startToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem stopToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
+        private System.Windows.Forms.ToolStripMenuItem sec1ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec2ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec3ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec4ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec5ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec10ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec20ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sec30ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem intermissionToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem fullscreenToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem bgonlyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
+        private System.Windows.Forms.ToolStripMenuItem timeKeeperToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem nextSlideToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem navigateToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem secondDisplayToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem otherToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem mirror2ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem makeSameSizeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator16;
+        private System.Windows.Forms.ToolStripMenuItem addSlideToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
+        private System.Windows.Forms.ToolStripMenuItem configToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripMenuItem quitToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem prevToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next1ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next2ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next3ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next4ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next5ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next6ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next7ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next8ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next9ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next10ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next11ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next12ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next13ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next14ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem next15ToolStripMenuItem;
+        private System.Windows.Forms.Panel videoPanel;
+        private System.Windows.Forms.WebBrowser webBrowser;
+        private System.Windows.Forms.PictureBox pictureBox;
+        private System.Windows.Forms.Timer timer_Rendering;
+        private System.Windows.Forms.OpenFileDialog openFileDialog1;
+        private System.ComponentModel.BackgroundWorker backgroundWorker_fileLoad;
+        private System.Windows.Forms.Timer timer_Autoplay;
+        private System.Windows.Forms.Timer timer_Slideshow;
+        private System.Windows.Forms.Timer timer_VideoCounter;
+        private System.Windows.Forms.Timer timer_webMirror;
+        private System.Windows.Forms.FolderBrowserDialog exportFolderBrowserDialog;
     }
 }

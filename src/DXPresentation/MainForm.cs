@@ -194,6 +194,149 @@ namespace DXPresentation {
 		DateTime CountDownDateTime = DateTime.Now;
 		string CountDownText = "";
 
+		const int bgCounterMax = 10;
+		const int footerCounterMax = 30;
+		const int spotLightCounterMax = 20;
+		const int pictureMeshDiv = 50;
+		const int cursorCounterMax = 300;
+		const int indexBgMargin = 40;
+		const int MAX_BLASTS = 256;
+		int menuHeight { get { return menuStrip1.Height; } }
+
+		bool _bScreenMode;
+		double backlightCounter;
+		bool bAntiAlias;
+		bool bAutoPlay;
+		bool bBgmRepeat;
+		bool bBgOnly;
+		bool bCloseUp;
+		bool bCountDown;
+		bool bDisplayIndex;
+		bool bDisplayNextWord;
+		bool bExporting;
+		bool bFullFrameExport;
+		double bgBlue;
+		double bgBlue2;
+		int bgCounter;
+		double bgGreen;
+		double bgGreen2;
+		int bgImageColorCounter;
+		double bgRed;
+		double bgRed2;
+		Sprite bgSprite;
+		Texture bgTexture;
+		ImageInformation bgTextureInfo;
+		VertexBuffer bgVertexBuffer;
+		double birdCounter;
+		bool bJumpWin;
+		Blast[] Blasts;
+		bool bLoadingImage;
+		float blurCounter;
+		bool bMirrorTool;
+		bool bMouseMove;
+		bool bNextWindow;
+		bool bPause;
+		bool bResizing;
+		bool bSideShow;
+		bool bSpotLight;
+		bool bTimeKeeper;
+		bool bToScreenCheckBox;
+		bool bWebBrowser;
+		bool bWebLoading;
+		CSpline CamSpline;
+		Microsoft.DirectX.Direct3D.Font CountDownFont;
+		Mesh cubeMesh;
+		int currentPage;
+		Sprite cursorSprite;
+		Texture cursorTexture;
+		int cutCamCounter;
+		Mesh cylinderMesh;
+		Line d3dline;
+		Device device;
+		int dissolveAlpha;
+		string exePath;
+		double FadeEffectCounter;
+		int flashCounter;
+		int flashTimer;
+		Texture fontTexture;
+		int footerCounter;
+		Sprite footerSprite;
+		Texture footerTexture;
+		ImageInformation footerTextureInfo;
+		int fullFrameExportCounter;
+		int headerCounter;
+		Microsoft.DirectX.Direct3D.Font headerFont;
+		int indexBgHeight;
+		double indexBgProgress;
+		int indexBgTx;
+		int indexBgX;
+		double indexBlinkFact;
+		Microsoft.DirectX.Direct3D.Font indexFont;
+		int indexFontHeight;
+		int indexFontLine;
+		int indexFontWidth;
+		JumpWin jumpWin;
+		Rectangle jumpWinRect;
+		Rectangle mainFormRect;
+		ArrayList meshes;
+		CSlideElement.MeshRotMode meshRotMode;
+		float meshRotSpeed;
+		float meshRotVal;
+		bool mirror_IsFullScreenMode;
+		int mirrorCounter;
+		MirrorForm mirrorForm;
+		Rectangle mirrorFormRect;
+		Mesh montaMesh;
+		MouseModes MouseMode;
+		Texture nextTexture;
+		ImageInformation nextTextureInfo;
+		NextWindow nextWindow;
+		Rectangle nextWindowRect;
+		Audio nowBGMAudio;
+		CSlideElement.ALIGN nowFooterAlign;
+		int nowHeaderSize;
+		Texture nowTexture;
+		ImageInformation nowTextureInfo;
+		Vector3 oldCloseupLens;
+		Vector3 oldCloseupLookat;
+		Texture oldTexture;
+		int oldTextureAlpha;
+		ImageInformation oldTextureInfo;
+		Cursor orgCursor;
+		double PanCamEffectCounter;
+		ArrayList particles;
+		Texture particleTexture_point;
+		int particleTimer;
+		int penCounter;
+		VertexBuffer pictureVertexBuffer;
+		double point3counter;
+		Size prevFormSize;
+		FormWindowState prevFormState;
+		FormBorderStyle prevFormStyle;
+		ArrayList prevMeshes;
+		System.Diagnostics.Process pSideShow;
+		Random rand;
+		int rCamCounter;
+		bool rCamSwitcher;
+		public bool RequestCloseMirror;
+		CSlide slide;
+		Microsoft.DirectX.Direct3D.Font SmallSizeFont;
+		System.Media.SoundPlayer soundPlayer;
+		Mesh sphereMesh;
+		int spotLightCounter;
+		Sprite spotLightSprite;
+		Texture spotLightTexture;
+		ImageInformation spotLightTextureInfo;
+		Effect theEffect;
+		Mesh theMesh;
+		double theta;
+		TimeKeeper timeKeeper;
+		Rectangle timeKeeperRect;
+		int TreeButtonBlinkCounter;
+		Video video;
+		VideoDrawMode videoDrawMode;
+		CSlideElement.VideoRepeatModes videoRepeatMode;
+
 		public MainForm() {
 			//
 			// Windows フォーム デザイナ サポートに必要です。
@@ -264,7 +407,7 @@ namespace DXPresentation {
 			} else {
                 //パスが投げられていない
 				//親フォルダに startup.txt を投げておけば、それを読み込む
-				bStartupFrag = DoOpen(pgPath + "\\" + "startup.txt", false);	//勝手に開く
+				bStartupFrag = DoOpen(Path.Combine(pgPath, "startup.txt"), false);	//勝手に開く
 			}
 
 			if (bStartupFrag == false) {

@@ -1071,7 +1071,7 @@ namespace DXPresentation
 	private void LoadParticleTexture()
 	{
 	    try {
-		particleTexture_point = TextureLoader.FromFile( device, exePath + "\\_effect_point.png" );
+		particleTexture_point = TextureLoader.FromFile( device, Path.Combine(exePath, "_effect_point.png") );
 	    }
 	    catch {
 		particleTexture_point = null;

@@ -11,6 +11,7 @@ namespace DXPresentation
 		private enum VideoDrawMode
 		{
 			OFF,
+			NONE = OFF,
 			TOTEXTURE,
 			TOCONTROL
 		}

@@ -8,6 +8,7 @@ namespace DXPresentation
     using Microsoft.DirectX;
     using Microsoft.DirectX.Direct3D;
     using Microsoft.DirectX.AudioVideoPlayback;
+    using Font = System.Drawing.Font;
 
     /// <summary>
     /// DirectPowerPoint : 再生・描画リソース管理
@@ -457,7 +458,7 @@ namespace DXPresentation
         /// </summary>
         void LoadSpotLightexture()
         {
-            String fname = exePath + "\\_effect_spotlight.png";
+            String fname = System.IO.Path.Combine(exePath, "_effect_spotlight.png");
             try
             {
                 this.spotLightTextureInfo = TextureLoader.ImageInformationFromFile(fname);
@@ -554,7 +555,7 @@ namespace DXPresentation
         /// </summary>
         void LoadCursorTexture()
         {
-            String fname = exePath + "\\_effect_cursor.png";
+            String fname = System.IO.Path.Combine(exePath, "_effect_cursor.png");
             try
             {
                 this.cursorTexture = TextureLoader.FromFile(device, fname);
@@ -573,7 +574,7 @@ namespace DXPresentation
         /// </summary>
         void LoadCustomCursor()
         {
-            String fname = exePath + "\\_effect_cursor.cur";
+            String fname = System.IO.Path.Combine(exePath, "_effect_cursor.cur");
             try
             {
                 this.orgCursor = new Cursor(fname);

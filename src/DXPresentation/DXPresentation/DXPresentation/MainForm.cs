@@ -80,8 +80,8 @@ namespace DXPresentation
                 Vector3 dirV = Vector3.Normalize(farP - nearP);
                 device.Lights[1].Position = nearP;
                 device.Lights[1].Direction = dirV;
-                device.Lights[1].InnerConeAngle = 0.01f * spotLightSize;
-                device.Lights[1].OuterConeAngle = 0.28f * spotLightSize;
+                device.Lights[1].InnerConeAngle = (float)(0.01f * spotLightSize);
+                device.Lights[1].OuterConeAngle = (float)(0.28f * spotLightSize);
                 device.Lights[1].Update();
                 device.Lights[0].Direction = dirV;
                 float percent = spotLightCounter / 20.0f;

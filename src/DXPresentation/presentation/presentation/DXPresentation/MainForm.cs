@@ -105,7 +105,7 @@ namespace DXPresentation
 				if (point3counter < 1){
 					System.Drawing.Color   color   = System.Drawing.Color.White;
 					Vector3 vec = new Vector3(0,0,0);
-					Vector3 pos = point3Path.GetPoint(point3counter, out color, out vec);
+					Vector3 pos = point3Path.GetPoint(point3counter, ref color, ref vec);
 					color = taldevia.nyklib.MagColor(color,1.5);
 					AddParticle(pos, vec, color, ParticleMode.POINT3,0);
 					point3Vector = pos;
@@ -322,7 +322,7 @@ namespace DXPresentation
 		{
 			Bitmap capture = taldevia.nyklib.CaptureWindow(theContainer.Handle);
 			
-			string fileName = fullFrameExportFolder + "\\slide_"+fullFrameExportCounter.ToString().PadLeft(6,'0')+".jpg";
+			string fileName = Path.Combine(fullFrameExportFolder, "slide_"+fullFrameExportCounter.ToString().PadLeft(6,'0')+".jpg");
 			capture.Save(fileName,System.Drawing.Imaging.ImageFormat.Jpeg);
 			capture.Dispose();
 			fullFrameExportCounter++;
@@ -366,7 +366,7 @@ namespace DXPresentation
 				return "";
 			}
 			CSlideElement se = null;
-			slide.GetSlideElement(page,out se);
+			slide.GetSlideElement(page,ref se);
 			s = se.text;
 			s = s.Replace("\\n",""); //Tab対応
 			s = s.Replace("]]",""); //Wiki対応
@@ -404,7 +404,7 @@ namespace DXPresentation
 				return c;
 			}
 			CSlideElement se = null;
-			slide.GetSlideElement(page,out se);
+			slide.GetSlideElement(page,ref se);
 			return se.color;
 		}
 		Color GetBgColor(int page)
@@ -420,7 +420,7 @@ namespace DXPresentation
 				return c;
 			}
 			CSlideElement se = null;
-			slide.GetSlideElement(page,out se);
+			slide.GetSlideElement(page,ref se);
 			if (se.bgcolor2  == System.Drawing.Color.Black){
 				return Color.FromArgb(1,1,1);
 			}
@@ -540,13 +540,13 @@ namespace DXPresentation
 			}
 			
 			CSlideElement se = null;
-			if (slide.GetSlideElement(currentPage,out se)){
+			if (slide.GetSlideElement(currentPage,ref se)){
 				prevFontTextureName = se.fontTextureName;
 			}
 			
 			currentPage = page;
 
-			if (slide.GetSlideElement(currentPage,out se)==false){
+			if (slide.GetSlideElement(currentPage,ref se)==false){
 				return false;
 			}
 			if (se == null){
@@ -646,7 +646,7 @@ namespace DXPresentation
 				ClearTreeButtons();
 				switch(se.type){
 					case CSlideElement.TYPE.TYPE_LOAD:
-						DoOpen(Directory.GetCurrentDirectory()+"\\"+se.text,true);
+						DoOpen(Path.Combine(Directory.GetCurrentDirectory(),se.text),true);
 						return true;   //ショートカット終了
 					case CSlideElement.TYPE.TYPE_TEXT:
 						SetupText();
