@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Concurrent;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace DXPresentation.Tests
+{
+    // Runs the program on one UI thread, started as Program.Main starts it, on a startup.txt in a fresh folder.
+    static class App
+    {
+        static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static App()
+        {
+            Thread t = new Thread(() => { foreach (Action a in queue.GetConsumingEnumerable()) a(); });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public static void Ui(Action body)
+        {
+            Exception error = null;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            queue.Add(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+                foreach (Form f in new FormCollectionCopy()) f.Dispose();
+                done.Set();
+            });
+            if (!done.Wait(TimeSpan.FromSeconds(120))) throw new TimeoutException("the UI did not return");
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        // a fresh folder holding startup.txt (and the given files); the program is started there
+        public static string Folder(string script)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dxp-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "startup.txt"), script);
+            Environment.CurrentDirectory = dir;
+            return dir;
+        }
+
+        public static MainForm Start(string script)
+        {
+            Folder(script);
+            return Start();
+        }
+
+        public static MainForm Start()
+        {
+            taldeviaLanguage.SetLang(taldeviaLanguage.GetLangFromCulture());
+            MainForm f = new MainForm();
+            f.Show();
+            Pump(300);
+            return f;
+        }
+
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            } while (DateTime.Now < end);
+        }
+
+        public static void Image(string path, int width, int height)
+        {
+            using (Bitmap b = new Bitmap(width, height)) b.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+        }
+
+        public static object Get(object o, string name)
+        {
+            FieldInfo f = o.GetType().GetField(name, All);
+            if (f != null) return f.GetValue(o);
+            return o.GetType().GetProperty(name, All).GetValue(o, null);
+        }
+
+        public static T Get<T>(object o, string name)
+        {
+            return (T)Get(o, name);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            o.GetType().GetField(name, All).SetValue(o, value);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            foreach (MethodInfo m in o.GetType().GetMethods(All))
+            {
+                if (m.Name == name && m.GetParameters().Length == args.Length)
+                {
+                    try { return m.Invoke(o, args); }
+                    catch (TargetInvocationException e) { throw e.InnerException; }
+                }
+            }
+            throw new MissingMethodException(name);
+        }
+
+        // menu item or button handler, as a click
+        public static void Click(MainForm f, string handler)
+        {
+            Call(f, handler, f, EventArgs.Empty);
+            Pump(100);
+        }
+
+        public static void Key(MainForm f, Keys key)
+        {
+            Call(f, "MainForm_PreviewKeyDown", f, new PreviewKeyDownEventArgs(key));
+            Pump(100);
+        }
+
+        public static int Page(MainForm f)
+        {
+            return Get<int>(f, "currentPage");
+        }
+
+        // acts on the next window of that type to show (a modal dialog is shown from a handler, so this runs inside it)
+        public static void WhenShown(string typeName, Action<Form> act)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 50;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form w in new FormCollectionCopy())
+                {
+                    if (w.GetType().Name == typeName && w.Visible)
+                    {
+                        t.Stop();
+                        t.Dispose();
+                        act(w);
+                        return;
+                    }
+                }
+            };
+            t.Start();
+        }
+
+        class FormCollectionCopy : System.Collections.Generic.List<Form>
+        {
+            public FormCollectionCopy()
+            {
+                foreach (Form f in Application.OpenForms) Add(f);
+            }
+        }
+    }
+}
