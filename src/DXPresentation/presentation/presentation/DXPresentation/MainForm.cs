@@ -709,6 +709,7 @@ namespace DXPresentation
 			}
 			if (se.isTimeKeeperStart){
 				if (bTimeKeeper == false || timeKeeper == null){
+					bTimeKeeper = false;
 					timeKeeperToolStripMenuItem_Click(this,null);
 				}
 				if (timeKeeper != null && timeKeeper.isStarted() == false){
