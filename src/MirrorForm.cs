@@ -53,10 +53,19 @@ namespace DXPresentation
             }
             else
             {
+                bFullScreen = false;
                 this.FormBorderStyle = prevBorderStyle;
                 this.Bounds = prevBounds;
                 this.WindowState = prevWindowState;
-                bFullScreen = false;
+            }
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            // full screen keeps the screen, as a maximised window does (MainForm's size following and Make Same Size rely on it)
+            if (!bFullScreen)
+            {
+                base.SetBoundsCore(x, y, width, height, specified);
             }
         }
 
