@@ -775,6 +775,7 @@ namespace DXPresentation
             video.CurrentPosition -=  0.1;
             video.Pause();
             DoSyncMirrorVideoByControl();
+            SetUpVideoControl();
         }
 
         private void toolStripButtonPlus_Click(object sender, System.EventArgs e)
