@@ -469,7 +469,7 @@ namespace DXPresentation {
 		}
 
 		private bool PlayBGM(string fileName, bool repeat) {
-			bBgmRepeat = false;
+			bBgmRepeat = repeat;
 			if (fileName == nowPlayingBGMFileName) {
 				//同ファイルなので、何もせず終了
 				return true;
