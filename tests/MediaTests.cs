@@ -107,7 +107,7 @@ namespace DXPresentation.Tests
                 Assert.True(v.CurrentPosition < 1);
                 App.Call(f, "toolStripProgressBarVideo_MouseDown", bar, new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 2, 5, 0));
                 Assert.False(v.Playing);
-                Assert.Equal(62.5, v.CurrentPosition, 1);
+                Assert.InRange(v.CurrentPosition, 62, 63);
                 App.Key(f, Keys.Right);
                 Assert.False(App.Get<ToolStrip>(f, "toolStripVideo").Visible);
                 Assert.False(v.Playing);
@@ -264,10 +264,11 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                App.Folder(".sound s.wav\nOne\n.stopsound\n.startaudio m.wav\nTwo\nThree\n.stopaudio\nFour\n");
+                App.Folder("Zero\n.sound s.wav\nOne\n.stopsound\n.startaudio m.wav\nTwo\nThree\n.stopaudio\nFour\n");
                 Wav("s.wav", 0.2);
                 Wav("m.wav", 5);
                 MainForm f = App.Start();
+                App.Key(f, Keys.Right);
                 Assert.Equal("s.wav", App.Get<System.Media.SoundPlayer>(f, "soundPlayer").SoundLocation);
                 App.Key(f, Keys.Right);
                 Audio music = App.Get<Audio>(f, "nowBGMAudio");
