@@ -174,6 +174,8 @@ namespace DXPresentation
             this.theContainer.Name = "theContainer";
             this.theContainer.RightToolStripPanelVisible = false;
             this.theContainer.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.theContainer_PreviewKeyDown);
+            this.theContainer.TopToolStripPanel.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.theContainer_PreviewKeyDown);
+            this.theContainer.BottomToolStripPanel.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.theContainer_PreviewKeyDown);
             this.theContainer.KeyDown += new System.Windows.Forms.KeyEventHandler(this.theContainer_KeyDown);
             // 
             // webToolStrip
