@@ -25,6 +25,9 @@ namespace DXPresentation
 	    else if ( s == "B, Shift" ) {
 		s = "PRLeft";
 	    }
+	    else if ( s == "Enter" || s == "Prior" ) {
+		s = ( s == "Enter" ) ? "Return" : "PageUp";
+	    }
 	    
 	    if ( bCloseUp ) {
 		float w;
