@@ -709,7 +709,7 @@ namespace DXPresentation
 
 	    int actidx;
 
-	    if ( e.Button == System.Windows.Forms.MouseButtons.Left ) {
+	    if ( ( e.Button & System.Windows.Forms.MouseButtons.Left ) == System.Windows.Forms.MouseButtons.Left ) {
 		if ( ( System.Windows.Forms.Control.MouseButtons &
 		       System.Windows.Forms.MouseButtons.Right ) == System.Windows.Forms.MouseButtons.Right ) {
 		    actidx = 2;
