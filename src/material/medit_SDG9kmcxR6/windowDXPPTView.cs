@@ -1077,6 +1077,8 @@ namespace DXPresentation
                 expressBar_toolStripTextBox.Text = "";
                 expressBar_toolStripTextBox.Focus();
             }
+            else
+                this.Focus();
         }
 
         private void toolStripExpressBar_MouseEnter(object sender, System.EventArgs e)
