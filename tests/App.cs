@@ -13,6 +13,8 @@ namespace DXPresentation.Tests
     {
         static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        // settings.ini beside the program: each test starts without it
+        public static readonly string Settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.ini");
 
         static App()
         {
@@ -28,6 +30,7 @@ namespace DXPresentation.Tests
             ManualResetEventSlim done = new ManualResetEventSlim();
             queue.Add(() =>
             {
+                File.Delete(Settings);
                 try { body(); }
                 catch (Exception e) { error = e; }
                 foreach (Form f in new FormCollectionCopy()) f.Dispose();

@@ -12,22 +12,12 @@ namespace DXPresentation.Tests
 {
     public class FileTests
     {
-        static readonly string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.ini");
+        static readonly string ini = App.Settings;
 
-        // runs a UI body with settings.ini beside the program set to text (or absent), then puts the old one back
+        // runs a UI body with settings.ini beside the program set to text
         static void WithSettings(string text, Action body)
         {
-            string old = File.Exists(ini) ? File.ReadAllText(ini) : null;
-            try
-            {
-                File.Delete(ini);
-                if (text != null) File.WriteAllText(ini, text);
-                App.Ui(body);
-            }
-            finally
-            {
-                if (old == null) File.Delete(ini); else File.WriteAllText(ini, old);
-            }
+            App.Ui(() => { File.WriteAllText(ini, text); body(); });
         }
 
         // holds Ctrl+Shift down as Mono's X11 keyboard state sees it

@@ -6,16 +6,10 @@ using Xunit;
 
 namespace DXPresentation.Tests
 {
-    // Presenter windows and dialogs. Closing MainForm writes settings.ini beside the exe: each test restores it.
-    public class WindowTests : IDisposable
+    // Presenter windows and dialogs
+    public class WindowTests
     {
-        static readonly string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.ini");
-        readonly string savedIni = File.Exists(ini) ? File.ReadAllText(ini) : null;
-
-        public void Dispose()
-        {
-            if (savedIni == null) File.Delete(ini); else File.WriteAllText(ini, savedIni);
-        }
+        static readonly string ini = App.Settings;
 
         static string Text(Form w, string label)
         {
@@ -260,7 +254,6 @@ namespace DXPresentation.Tests
             App.Ui(() =>
             {
                 MainForm f = App.Start("First\n");
-                File.Delete(ini);
                 App.Click(f, "quitToolStripMenuItem_Click");
                 Assert.True(f.IsDisposed);
                 Assert.Contains("mainFormRect=", File.ReadAllText(ini));
