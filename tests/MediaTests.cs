@@ -44,11 +44,6 @@ namespace DXPresentation.Tests
             File.WriteAllBytes(path, Ck("RIFF", "WAVE", Ck("fmt ", Ints(0x00010001, 8000, 8000, 0x00080001)), Ck("data", new byte[n])));
         }
 
-        static string Text(MainForm f, string name)
-        {
-            return App.Get<ToolStripItem>(f, name).Text;
-        }
-
         // closes every message box while it lives, keeping their texts
         internal static Timer Messages(List<string> said)
         {
@@ -83,10 +78,10 @@ namespace DXPresentation.Tests
                 Assert.True(App.Get<ToolStrip>(f, "toolStripVideo").Visible);
                 Assert.True(App.Get<Panel>(f, "videoPanel").Visible);
                 Video v = App.Get<Video>(f, "video");
-                Assert.Equal("PLAY", Text(f, "toolStripTextBoxVideoStat"));
+                Assert.Equal("PLAY", NavigationTests.Item(f, "toolStripTextBoxVideoStat"));
                 App.Click(f, "toolStripButtonMinus_Click");
                 Assert.False(v.Playing);
-                Assert.Equal("PAUSE", Text(f, "toolStripTextBoxVideoStat"));
+                Assert.Equal("PAUSE", NavigationTests.Item(f, "toolStripTextBoxVideoStat"));
                 string[] steps = { "Rev2", "Foward2", "Forward", "Minus", "Plus", "Rev", "Rev2", "Rev", "Foward2" };
                 double[] at = { 0, 10, 11, 10.9, 11, 10, 0, 0, 10 };
                 for (int i = 0; i < steps.Length; i++)
@@ -95,13 +90,13 @@ namespace DXPresentation.Tests
                     Assert.Equal(at[i], v.CurrentPosition, 3);
                 }
                 App.Pump(250);
-                Assert.Equal(" 0:00:10", Text(f, "toolStripTextBoxVideoCurrentTime"));
-                Assert.Equal("-0:01:55", Text(f, "toolStripTextBoxVideoRemainTime"));
+                Assert.Equal(" 0:00:10", NavigationTests.Item(f, "toolStripTextBoxVideoCurrentTime"));
+                Assert.Equal("-0:01:55", NavigationTests.Item(f, "toolStripTextBoxVideoRemainTime"));
                 ToolStripProgressBar bar = App.Get<ToolStripProgressBar>(f, "toolStripProgressBarVideo");
                 Assert.Equal(80, bar.Value);
                 App.Click(f, "toolStripButtonPlay_Click");
                 Assert.True(v.Playing);
-                Assert.Equal("PLAY", Text(f, "toolStripTextBoxVideoStat"));
+                Assert.Equal("PLAY", NavigationTests.Item(f, "toolStripTextBoxVideoStat"));
                 App.Click(f, "toolStripButtonTop_Click");
                 Assert.True(v.Playing);
                 Assert.True(v.CurrentPosition < 1);
@@ -133,7 +128,7 @@ namespace DXPresentation.Tests
                     {
                         Assert.False(v.Playing);
                         Assert.Equal(1000, App.Get<ToolStripProgressBar>(f, "toolStripProgressBarVideo").Value);
-                        Assert.Equal("PAUSE", Text(f, "toolStripTextBoxVideoStat"));
+                        Assert.Equal("PAUSE", NavigationTests.Item(f, "toolStripTextBoxVideoStat"));
                         App.Key(f, Keys.Right);
                     }
                     else if (page == 1)

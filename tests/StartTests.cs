@@ -28,19 +28,11 @@ namespace DXPresentation.Tests
                 string dir = App.Folder("");
                 File.Delete(Path.Combine(dir, "startup.txt"));
                 string said = null;
-                App.WhenShown("MessageBoxForm", w => { said = MessageText(w); w.Close(); });
+                App.WhenShown("MessageBoxForm", w => { said = App.Get<string>(w, "msgbox_text"); w.Close(); });
                 MainForm f = App.Start();
                 Assert.Contains("Can't Open", said);
                 Assert.True(f.IsDisposed || !f.Visible);
             });
-        }
-
-        static string MessageText(Form w)
-        {
-            string text = "";
-            foreach (System.Reflection.FieldInfo fi in w.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
-                if (fi.FieldType == typeof(string)) text += fi.GetValue(w);
-            return text;
         }
     }
 }
