@@ -573,7 +573,7 @@ namespace DXPresentation
 									if (File.Exists( restWords )) {
 										String path = Directory.GetCurrentDirectory().Replace('\\','/');
 										e.text = e.text.Replace('\\','/');
-										e.text = "file:///"+path+"/"+e.text;
+										e.text = "file://"+(path.StartsWith("/") ? "" : "/")+path+"/"+e.text;
 										e.type = CSlideElement.TYPE.TYPE_WEB;
 										AddSlide(e);
 									}

@@ -211,8 +211,7 @@ namespace DXPresentation.Tests
                 Assert.Equal("2:file is not exists", Errors());
                 Assert.Equal(1, App.Get<CSlide>(f, "slide").GetMaxPage());
                 string uri = App.Get<ToolStripComboBox>(f, "webToolStripComboBoxURI").Text;
-                Assert.StartsWith("file:///", uri);
-                Assert.EndsWith(dir + "/page.html", uri);
+                Assert.Equal("file:///" + dir.TrimStart('/') + "/page.html", uri);
                 f.Close();
             });
         }
