@@ -75,6 +75,34 @@ namespace DXPresentation.Tests
             } while (DateTime.Now < end);
         }
 
+        // the control shows whole: it is visible and each of its parents up to the form holds all of it
+        public static bool OnScreen(MainForm f, string name)
+        {
+            Control c = Get<Control>(f, name);
+            Rectangle r = c.Bounds;
+            for (Control p = c.Parent; p != null; r.Offset(p.Location), p = p.Parent)
+                if (!p.ClientRectangle.Contains(r)) return false;
+            return c.Visible && r.Height > 0;
+        }
+
+        // a text box wide enough to read what it holds
+        public static bool Readable(MainForm f, string name)
+        {
+            TextBox box = Get<ToolStripTextBox>(f, name).TextBox;
+            return box.ClientSize.Width >= TextRenderer.MeasureText(box.Text, box.Font).Width;
+        }
+
+        // a left click on a tool strip item where it lies, as the message loop hands it to the strip
+        public static void ClickItem(MainForm f, string name)
+        {
+            ToolStripItem item = Get<ToolStripItem>(f, name);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, item.Bounds.X + item.Width / 2, item.Bounds.Y + item.Height / 2, 0);
+            Call(item.Owner, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, e.X, e.Y, 0));
+            Call(item.Owner, "OnMouseDown", e);
+            Call(item.Owner, "OnMouseUp", e);
+            Pump(100);
+        }
+
         public static void Image(string path, int width, int height)
         {
             using (Bitmap b = new Bitmap(width, height)) b.Save(path, System.Drawing.Imaging.ImageFormat.Png);

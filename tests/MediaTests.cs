@@ -75,7 +75,7 @@ namespace DXPresentation.Tests
                 Avi("v.avi", 2500, 50000);
                 MainForm f = App.Start();
                 App.Key(f, Keys.Right);
-                Assert.True(App.Get<ToolStrip>(f, "toolStripVideo").Visible);
+                Assert.True(App.OnScreen(f, "toolStripVideo"));
                 Assert.True(App.Get<Panel>(f, "videoPanel").Visible);
                 Video v = App.Get<Video>(f, "video");
                 Assert.Equal("PLAY", NavigationTests.Item(f, "toolStripTextBoxVideoStat"));
@@ -178,7 +178,7 @@ namespace DXPresentation.Tests
                 MainForm f = App.Start("Title\n.web http://example.com/a\nAfter\n");
                 App.Key(f, Keys.Right);
                 Assert.True(App.Get<WebBrowser>(f, "webBrowser").Visible);
-                Assert.True(App.Get<ToolStrip>(f, "webToolStrip").Visible);
+                Assert.True(App.OnScreen(f, "webToolStrip"));
                 ToolStripComboBox uri = App.Get<ToolStripComboBox>(f, "webToolStripComboBoxURI");
                 Assert.Equal("http://example.com/a", uri.Text);
                 uri.Text = "kittens";

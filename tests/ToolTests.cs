@@ -165,7 +165,7 @@ namespace DXPresentation.Tests
                 MainForm f = App.Start("one\ntwo\n");
                 ToolStripItem box = App.Get<ToolStripItem>(f, "expressBar_toolStripTextBox");
                 App.Click(f, "addSlideToolStripMenuItem_Click");
-                Assert.True(Shown(f, "toolStripExpressBar"));
+                Assert.True(App.OnScreen(f, "toolStripExpressBar"));
                 box.Text = "new a\\r\\rnew b";
                 App.Call(f, "expressBar_toolStripTextBox_KeyPress", f, new KeyPressEventArgs('\r'));
                 App.Pump(100);
@@ -177,11 +177,11 @@ namespace DXPresentation.Tests
                 Assert.Equal(0, App.Page(f));
                 App.Click(f, "addSlideToolStripMenuItem_Click");
                 box.Text = "x";
-                App.Click(f, "expressBar_toolStripButtonAdd_Click");
+                App.ClickItem(f, "expressBar_toolStripButtonAdd");
                 Assert.EndsWith("(2/5) [] - DXPresentation", f.Text);
                 App.Click(f, "addSlideToolStripMenuItem_Click");
                 box.Text = "y";
-                App.Click(f, "expressBar_toolStripButtonCancel_Click");
+                App.ClickItem(f, "expressBar_toolStripButtonCancel");
                 App.Click(f, "addSlideToolStripMenuItem_Click");
                 Press(f, Keys.Escape);
                 Assert.False(Shown(f, "toolStripExpressBar"));

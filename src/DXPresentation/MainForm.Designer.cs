@@ -159,9 +159,6 @@ namespace DXPresentation
             // theContainer.BottomToolStripPanel
             // 
             this.theContainer.BottomToolStripPanel.Controls.Add(this.menuStrip1);
-            this.theContainer.BottomToolStripPanel.Controls.Add(this.toolStripExpressBar);
-            this.theContainer.BottomToolStripPanel.Controls.Add(this.webToolStrip);
-            this.theContainer.BottomToolStripPanel.Controls.Add(this.toolStripVideo);
             // 
             // theContainer.ContentPanel
             // 
@@ -169,6 +166,9 @@ namespace DXPresentation
             this.theContainer.ContentPanel.Controls.Add(this.videoPanel);
             this.theContainer.ContentPanel.Controls.Add(this.webBrowser);
             this.theContainer.ContentPanel.Controls.Add(this.pictureBox);
+            this.theContainer.ContentPanel.Controls.Add(this.toolStripExpressBar);
+            this.theContainer.ContentPanel.Controls.Add(this.webToolStrip);
+            this.theContainer.ContentPanel.Controls.Add(this.toolStripVideo);
             resources.ApplyResources(this.theContainer, "theContainer");
             this.theContainer.LeftToolStripPanelVisible = false;
             this.theContainer.Name = "theContainer";
