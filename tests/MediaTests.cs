@@ -92,6 +92,8 @@ namespace DXPresentation.Tests
                 App.Pump(250);
                 Assert.Equal(" 0:00:10", NavigationTests.Item(f, "toolStripTextBoxVideoCurrentTime"));
                 Assert.Equal("-0:01:55", NavigationTests.Item(f, "toolStripTextBoxVideoRemainTime"));
+                foreach (string box in new[] { "Stat", "CurrentTime", "RemainTime" })
+                    Assert.True(App.Readable(f, "toolStripTextBoxVideo" + box));
                 ToolStripProgressBar bar = App.Get<ToolStripProgressBar>(f, "toolStripProgressBarVideo");
                 Assert.Equal(80, bar.Value);
                 App.Click(f, "toolStripButtonPlay_Click");

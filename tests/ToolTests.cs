@@ -167,6 +167,7 @@ namespace DXPresentation.Tests
                 App.Click(f, "addSlideToolStripMenuItem_Click");
                 Assert.True(App.OnScreen(f, "toolStripExpressBar"));
                 box.Text = "new a\\r\\rnew b";
+                Assert.True(App.Readable(f, "expressBar_toolStripTextBox"));
                 App.Call(f, "expressBar_toolStripTextBox_KeyPress", f, new KeyPressEventArgs('\r'));
                 App.Pump(100);
                 Assert.False(Shown(f, "toolStripExpressBar"));

@@ -432,6 +432,7 @@ namespace DXPresentation
             this.toolStripTextBoxVideoStat.BackColor = System.Drawing.Color.Black;
             this.toolStripTextBoxVideoStat.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             resources.ApplyResources(this.toolStripTextBoxVideoStat, "toolStripTextBoxVideoStat");
+            this.toolStripTextBoxVideoStat.TextBox.MinimumSize = this.toolStripTextBoxVideoStat.Size;
             this.toolStripTextBoxVideoStat.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(0)))));
             this.toolStripTextBoxVideoStat.Margin = new System.Windows.Forms.Padding(0, 0, 0, 1);
             this.toolStripTextBoxVideoStat.Name = "toolStripTextBoxVideoStat";
@@ -442,6 +443,7 @@ namespace DXPresentation
             this.toolStripTextBoxVideoCurrentTime.BackColor = System.Drawing.Color.Black;
             this.toolStripTextBoxVideoCurrentTime.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             resources.ApplyResources(this.toolStripTextBoxVideoCurrentTime, "toolStripTextBoxVideoCurrentTime");
+            this.toolStripTextBoxVideoCurrentTime.TextBox.MinimumSize = this.toolStripTextBoxVideoCurrentTime.Size;
             this.toolStripTextBoxVideoCurrentTime.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(128)))), ((int)(((byte)(0)))));
             this.toolStripTextBoxVideoCurrentTime.Margin = new System.Windows.Forms.Padding(0, 0, 0, 1);
             this.toolStripTextBoxVideoCurrentTime.Name = "toolStripTextBoxVideoCurrentTime";
@@ -452,6 +454,7 @@ namespace DXPresentation
             this.toolStripTextBoxVideoRemainTime.BackColor = System.Drawing.Color.Black;
             this.toolStripTextBoxVideoRemainTime.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             resources.ApplyResources(this.toolStripTextBoxVideoRemainTime, "toolStripTextBoxVideoRemainTime");
+            this.toolStripTextBoxVideoRemainTime.TextBox.MinimumSize = this.toolStripTextBoxVideoRemainTime.Size;
             this.toolStripTextBoxVideoRemainTime.ForeColor = System.Drawing.Color.Silver;
             this.toolStripTextBoxVideoRemainTime.Margin = new System.Windows.Forms.Padding(1, 0, 2, 1);
             this.toolStripTextBoxVideoRemainTime.Name = "toolStripTextBoxVideoRemainTime";
@@ -605,6 +608,7 @@ namespace DXPresentation
             // 
             this.expressBar_toolStripTextBox.Name = "expressBar_toolStripTextBox";
             resources.ApplyResources(this.expressBar_toolStripTextBox, "expressBar_toolStripTextBox");
+            this.expressBar_toolStripTextBox.TextBox.MinimumSize = this.expressBar_toolStripTextBox.Size;
             this.expressBar_toolStripTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.expressBar_toolStripTextBox_KeyPress);
             // 
             // expressBar_toolStripButtonAdd
