@@ -102,7 +102,7 @@ namespace DXPresentation.Tests
                 App.Click(f, "toolStripButtonTop_Click");
                 Assert.True(v.Playing);
                 Assert.True(v.CurrentPosition < 1);
-                App.Call(f, "toolStripProgressBarVideo_MouseDown", bar, new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 2, 5, 0));
+                App.Call(bar.ProgressBar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 2, 5, 0));
                 Assert.False(v.Playing);
                 Assert.InRange(v.CurrentPosition, 62, 63);
                 App.Key(f, Keys.Right);

@@ -569,9 +569,9 @@ namespace DXPresentation
             this.toolStripProgressBarVideo.Padding = new System.Windows.Forms.Padding(5, 3, 5, 3);
             this.toolStripProgressBarVideo.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             this.toolStripProgressBarVideo.MouseUp += new System.Windows.Forms.MouseEventHandler(this.toolStripProgressBarVideo_MouseUp);
-            this.toolStripProgressBarVideo.MouseDown += new System.Windows.Forms.MouseEventHandler(this.toolStripProgressBarVideo_MouseDown);
+            this.toolStripProgressBarVideo.ProgressBar.MouseDown += new System.Windows.Forms.MouseEventHandler(this.toolStripProgressBarVideo_MouseDown);
             this.toolStripProgressBarVideo.MouseLeave += new System.EventHandler(this.toolStripProgressBarVideo_MouseLeave);
-            this.toolStripProgressBarVideo.MouseMove += new System.Windows.Forms.MouseEventHandler(this.toolStripProgressBarVideo_MouseMove);
+            this.toolStripProgressBarVideo.ProgressBar.MouseMove += new System.Windows.Forms.MouseEventHandler(this.toolStripProgressBarVideo_MouseMove);
             this.toolStripProgressBarVideo.MouseEnter += new System.EventHandler(this.toolStripProgressBarVideo_MouseEnter);
             this.toolStripProgressBarVideo.Click += new System.EventHandler(this.toolStripProgressBarVideo_Click);
             // 
