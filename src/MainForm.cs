@@ -956,6 +956,7 @@ namespace DXPresentation {
 			menuStrip1.Visible = false;
 			DoExport(this.exportFolderBrowserDialog.SelectedPath);
 			menuStrip1.Visible = isMenuStripIsVisible;
+			theContainer.PerformLayout();
 		}
 
 		private void allFramesToolStripMenuItem_Click(object sender, System.EventArgs e) {

@@ -62,7 +62,11 @@ namespace DXPresentation.Tests
                 Assert.Equal(new[] { "slide_00001.png", "slide_00002.png", "slide_00003.png" }, Directory.GetFiles(outDir).Select(Path.GetFileName).OrderBy(n => n));
                 Size window = App.Get<Control>(f, "theContainer").ClientSize;
                 using (Bitmap b = new Bitmap(Path.Combine(outDir, "slide_00003.png"))) Assert.Equal(window, b.Size);
-                Assert.True(App.Get<MenuStrip>(f, "menuStrip1").Visible);
+                Assert.True(App.OnScreen(f, "menuStrip1"));
+                App.ClickItem(f, "fileToolStripMenuItem");
+                ToolStripMenuItem file = App.Get<ToolStripMenuItem>(f, "fileToolStripMenuItem");
+                Assert.True(file.DropDown.Visible);
+                file.HideDropDown();
                 Assert.EndsWith("(3/3) [] - DXPresentation", f.Text);
                 f.Close();
             });
@@ -100,7 +104,7 @@ namespace DXPresentation.Tests
                     App.Pump(200);
                     Assert.Equal(n, Directory.GetFiles(dir, "*.jpg").Length);
                     Assert.Equal("Aborted.", said.Single());
-                    Assert.True(App.Get<MenuStrip>(f, "menuStrip1").Visible);
+                    Assert.True(App.OnScreen(f, "menuStrip1"));
                     Assert.EndsWith("(1/2) [] - DXPresentation", f.Text);
                     f.Close();
                 }

@@ -330,6 +330,7 @@ namespace DXPresentation
 				bFullFrameExport = false;
 				MessageBox.Show("Aborted.");
 				menuStrip1.Visible = true;
+				theContainer.PerformLayout();
 				SetTitleBar();
 			}
 		}
