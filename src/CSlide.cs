@@ -94,6 +94,7 @@ namespace DXPresentation
 			string line;
 			fullScreenModes = FullScreenModes.OFF;
             bIsExistHideNavigationBar = false;
+            bHasExistFxEffect = false;
 			SlideList = new ArrayList();
 			CSlideElement e = new CSlideElement();
 			ClearError();
@@ -144,8 +145,8 @@ namespace DXPresentation
 							//-----------------------------------------------------------------------------
 							// 各単語の分割とトリム
 							//-----------------------------------------------------------------------------
-							string[] words = lineLiteralTrim.Split(separator); 
-							string commandWord = words[0];
+							string[] words = lineLiteralTrim.Split(separator, StringSplitOptions.RemoveEmptyEntries); 
+							string commandWord = words.Length == 0 ? "" : words[0];
 							if ( commandWord.Length == 0 ) 
 								continue;
 							if ( commandWord[0] != '.' ) {
@@ -519,7 +520,7 @@ namespace DXPresentation
 									if ( no != -1 ) {
 										e.effect |= 1<<no;
 									}
-									else {
+									else if ( Effs[i].IndexOf("fx") != 0 ) {
 										AddError( name, currentLineNumber,"unknown effect",Effs[i]);
 									}
 								}
@@ -538,7 +539,7 @@ namespace DXPresentation
 										e.effect &= ~(1<<Num);
 									}
 								}
-								else {
+								else if ( word1.IndexOf("fx") != 0 ) {
 									AddError( name, currentLineNumber, "unknown effect", word1);
 								}
 							}
@@ -780,12 +781,12 @@ namespace DXPresentation
 								//-----------------------------------------------------------------------------
 								state = 0;
 								if ( i == 0 ) {
-									AddError( name, currentLineNumber, "begintree command is not found", "");
+									AddError( name, slideElem.line, "begintree command is not found", "");
 								}
 								else {
 									CSlideElement prevSlideElem = (CSlideElement)SlideList[i-1];
 									if ( prevSlideElem.treeMode != CSlideElement.TREEMODE.TREE ) {
-										AddError( name, currentLineNumber, "there are no slides in the tree", "");
+										AddError( name, slideElem.line, "there are no slides in the tree", "");
 									}
 									else {
 										prevSlideElem.treeMode = CSlideElement.TREEMODE.ENDTREE;
@@ -821,7 +822,7 @@ namespace DXPresentation
 								for ( int j = i-1 ; j >= curTree ; j-- ) {
 									CSlideElement brotherSlideElem = (CSlideElement)SlideList[j];
 									if ( brotherSlideElem.treeMode == CSlideElement.TREEMODE.NONE ) {
-										AddError( name, currentLineNumber, "fatal tree error", slideElem.text);
+										AddError( name, slideElem.line, "fatal tree error", slideElem.text);
 										break;
 									}
 									if ( brotherSlideElem.treeDepth < slideElem.treeDepth ) {
@@ -832,7 +833,7 @@ namespace DXPresentation
 								}
 							}
 							else {
-								AddError( name, currentLineNumber, "can't find a parent node",slideElem.text);
+								AddError( name, slideElem.line, "can't find a parent node",slideElem.text);
 							}
 						}
 					}
@@ -891,6 +892,7 @@ namespace DXPresentation
 			e.bgcolor2    = tmp.bgcolor2;
 			e.bgcolor    = tmp.bgcolor;
 			e.color      = tmp.color;
+			e.color2     = tmp.color2;
 			e.fontName   = tmp.fontName;
 			e.text       = tmp.text;
 			e.type       = tmp.type;
@@ -919,6 +921,7 @@ namespace DXPresentation
 			e.visitedButtonColor = tmp.visitedButtonColor;
 			e.fontBold = tmp.fontBold;
 			e.meshName = tmp.meshName;
+			e.subMeshName = tmp.subMeshName;
 			e.meshRotMode = tmp.meshRotMode;
 			e.meshRotSpeed = tmp.meshRotSpeed;
 			e.pageWidth = tmp.pageWidth;

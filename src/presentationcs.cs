@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Drawing;
+using System.Globalization;
 
 namespace DXPresentation
 {
@@ -50,14 +51,14 @@ namespace DXPresentation
 	    public bool write( string name, float f)
 	    {
 		    if( writer == null ) return false;
-		    writer.WriteLine( name + "=" + f.ToString() );
+		    writer.WriteLine( name + "=" + f.ToString(CultureInfo.InvariantCulture) );
 		    return true;
 	    }
         
 	    public bool write( string name, double d)
         {
 		    if( writer == null ) return false;
-		    writer.WriteLine( name + "=" + d.ToString() );
+		    writer.WriteLine( name + "=" + d.ToString(CultureInfo.InvariantCulture) );
 		    return true;
 	    }
 
@@ -109,8 +110,9 @@ namespace DXPresentation
 
         public double readDouble(string name, double defaultValue)
         {
-            string val = readString(name, defaultValue.ToString());
-            return double.Parse(val);
+            string val = readString(name, defaultValue.ToString(CultureInfo.InvariantCulture));
+            double d;
+            return double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : defaultValue;
         }
 
 	    public bool readBool( string name , bool defaultValue )

@@ -41,15 +41,17 @@ namespace DXPresentation.Tests
             App.Ui(() =>
             {
                 string dir = App.Folder(".color red; .bgcolor #102030\n.header My header\n.effect spin\n.label intro\nHello\n" +
-                    ".image missing.png\n.effect nosuch\n.bogus\n\n# comment\n.w\n.image pic.png\n");
+                    ".image missing.png\n.effect nosuch\n.bogus\n\n# comment\n.w\n.effect  fxphong\n.submesh part\n.image pic.png\n");
                 App.Image(Path.Combine(dir, "pic.png"), 20, 10);
+                File.WriteAllText(Path.Combine(dir, "_effect_shader.fx"), "");
                 MainForm f = App.Start();
                 Assert.Equal(2, App.Get<CSlide>(f, "slide").GetMaxPage());
                 CSlideElement a = Se(f, 0), b = Se(f, 1);
                 Assert.Equal(new object[] { CSlideElement.TYPE.TYPE_TEXT, "Hello", 5, "INTRO", Color.Red.ToArgb(), Color.FromArgb(0x10, 0x20, 0x30), "My header", 1 << 2 },
                     new object[] { a.type, a.text, a.line, a.label, a.color.ToArgb(), a.bgcolor, a.headerText, a.effect });
-                Assert.Equal(new object[] { CSlideElement.TYPE.TYPE_IMAGE, "pic.png", 12, "", Color.Black, Color.White, "My header", 1 << 2 },
-                    new object[] { b.type, b.text, b.line, b.label, b.color, b.bgcolor, b.headerText, b.effect });
+                Assert.Equal(new object[] { CSlideElement.TYPE.TYPE_IMAGE, "pic.png", 14, "", Color.Black, Color.White, "My header", 1 << 2, Color.Red.ToArgb(), "part" },
+                    new object[] { b.type, b.text, b.line, b.label, b.color, b.bgcolor, b.headerText, b.effect, b.color2.ToArgb(), b.subMeshName });
+                Assert.NotNull(App.Get(f, "theEffect"));
 
                 Form w = Application.OpenForms.Cast<Form>().Single(x => x is ErrorWin);
                 Assert.True(w.Visible);
@@ -142,6 +144,17 @@ namespace DXPresentation.Tests
                 Assert.NotNull(App.Get(f, "headerFont"));
                 f.Close();
             });
+        }
+
+        [Fact]
+        public void Camera_spline_ends_on_its_last_point()
+        {
+            CSpline s = new CSpline();
+            s.Add(0, 0, 0);
+            s.Add(2, 4, 6);
+            float x, y, z;
+            Assert.True(s.Calc(1, out x, out y, out z, CSpline.Mode.SPLINE));
+            Assert.Equal(new[] { 2f, 4f, 6f }, new[] { x, y, z });
         }
 
         [Fact]

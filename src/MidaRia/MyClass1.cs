@@ -69,7 +69,7 @@ namespace DXPresentation
             CurrentIndex = (int)(t_in / dt);
             if (CurrentIndex >= Splines.Count - 1)
             {
-                return false;
+                CurrentIndex = Splines.Count - 2;   // t = 1 : 最後の区間の終点
             }
             t = (float)((t_in / dt) - CurrentIndex);
             NextIndex = (CurrentIndex + 1);
