@@ -62,7 +62,7 @@ namespace DXPresentation {
 		}
 
 		private void web50ToolStripMenuItem_Click(object sender, System.EventArgs e) {
-			webPercentageUpdate(pictureMeshDiv);
+			webPercentageUpdate(50);
 		}
 
 		private void web75ToolStripMenuItem_Click(object sender, System.EventArgs e) {
@@ -116,9 +116,9 @@ namespace DXPresentation {
 			bmp = taldevia.nyklib.CaptureWindow(theContainer.Handle);
 			if(mirrorForm != null) {
 				mirrorForm.WebOn();
+				mirrorForm.SetWebBitMap(bmp);
+				mirrorForm.WebUpdate();
 			}
-			mirrorForm.SetWebBitMap(bmp);
-			mirrorForm.WebUpdate();
 			timer_webMirror.Start();
 		}
 
@@ -273,7 +273,7 @@ namespace DXPresentation {
 				rz += (t_rz - rz) * 0.2f;
 
 				mojiAlpha -= mojiAlphaDelta;
-				if (mojiAlpha < footerCounterMax) {
+				if (mojiAlpha < 0) {
 					mojiAlpha = 0;
 				}
 			}
@@ -419,13 +419,13 @@ namespace DXPresentation {
 
 
 				for (int i = 0; i < bgCounterMax; i++) {
-					int start = ra.Next(Points.Count - 3);
+					int start = ra.Next(Math.Max(Points.Count - 3, 0));
 					if (start < 0) {
 						start = 0;
 					}
 					int len = Points.Count - start;
 					if (len > 0) {
-						ra.Next(len);
+						len = ra.Next(len);
 						Points.Reverse(start, len);
 					}
 				}
@@ -492,6 +492,8 @@ namespace DXPresentation {
 				try {
 					nowBGMAudio.Open(fileName, true);
 				} catch {
+					nowPlayingBGMFileName = "";
+					return false;
 				}
 				nowPlayingBGMFileName = fileName;
 				bBgmRepeat = repeat;
@@ -614,6 +616,7 @@ namespace DXPresentation {
 						totalChildNumber += btn.childNumber;
 					}
 					if (totalChildNumber == 0) {
+						se.effect = seEffect;
 						continue;
 					}
 				}
@@ -741,6 +744,7 @@ namespace DXPresentation {
 					ig = Graphics.FromImage(bmp);
 					ig.InterpolationMode = InterpolationMode.HighQualityBicubic;
 					ig.DrawImage(img, new Rectangle(0, 0, scaled_w, baseY));
+					ig.Dispose();
 					mode = SS_MODE.IMAGE;
 				}
 				img.Dispose();
@@ -880,9 +884,9 @@ namespace DXPresentation {
 				fpsString = t.Minutes.ToString()
 					+ ":" + t.Seconds.ToString("D2")
 					+ "." + mmm.ToString();
-			} else if (t.Seconds >= bgCounterMax) {
+			} else if (t.Seconds >= 10) {
 				int mm;
-				mm = t.Milliseconds / bgCounterMax;
+				mm = t.Milliseconds / 10;
 				fpsString = t.Seconds.ToString()
 					+ "." + mm.ToString("D2");
 			} else {

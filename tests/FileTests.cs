@@ -54,7 +54,7 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                string dir = App.Folder("One\nTwo\nThree\n");
+                string dir = App.Folder(".effect spin\nOne\n.begintree\nTwo\n Leaf\n.endtree\nThree\n");
                 MainForm f = App.Start();
                 string outDir = Directory.CreateDirectory(Path.Combine(dir, "out")).FullName;
                 ChooseFolder(f, outDir);
@@ -67,7 +67,10 @@ namespace DXPresentation.Tests
                 ToolStripMenuItem file = App.Get<ToolStripMenuItem>(f, "fileToolStripMenuItem");
                 Assert.True(file.DropDown.Visible);
                 file.HideDropDown();
-                Assert.EndsWith("(3/3) [] - DXPresentation", f.Text);
+                Assert.EndsWith("(4/4) [] - DXPresentation", f.Text);
+                CSlideElement leaf = null;
+                App.Get<CSlide>(f, "slide").GetSlideElement(2, ref leaf);
+                Assert.Equal(1 << 2, leaf.effect);
                 f.Close();
             });
         }
@@ -155,6 +158,7 @@ namespace DXPresentation.Tests
                 using (MediaTests.Messages(said))
                 {
                     Drop(f, Path.Combine(dir, "gone.txt"));
+                    App.Call(f, "Form1_DragDrop", f, new DragEventArgs(new DataObject(DataFormats.Text, "words"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                     App.Pump(200);
                     Assert.Equal("Can't Open '" + Path.Combine(dir, "gone.txt") + "'", said.Single());
                     File.Delete(Path.Combine(dir, "startup.txt"));

@@ -178,6 +178,7 @@ namespace DXPresentation.Tests
             App.Ui(() =>
             {
                 MainForm f = App.Start("Title\n.web http://example.com/a\nAfter\n");
+                App.Call(f, "webBrowser_Navigating", f, new WebBrowserNavigatingEventArgs(new Uri("http://example.com/a"), ""));
                 App.Key(f, Keys.Right);
                 Assert.True(App.Get<WebBrowser>(f, "webBrowser").Visible);
                 Assert.True(App.OnScreen(f, "webToolStrip"));

@@ -147,6 +147,15 @@ namespace DXPresentation.Tests
         }
 
         [Fact]
+        public void Random_words_fade_out_to_zero()
+        {
+            object word = Activator.CreateInstance(typeof(MainForm).GetNestedType("FMesh", System.Reflection.BindingFlags.NonPublic), true);
+            App.Set(word, "mojiAlpha", 25);
+            App.Call(word, "DriveRandomWords", 1f);
+            Assert.Equal(24, App.Get(word, "mojiAlpha"));
+        }
+
+        [Fact]
         public void Camera_spline_ends_on_its_last_point()
         {
             CSpline s = new CSpline();

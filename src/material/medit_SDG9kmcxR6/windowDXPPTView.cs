@@ -78,7 +78,7 @@ namespace DXPresentation
         {
             // ファイル名のみ
             string[] sflist = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-            if (sflist.Length == 0)
+            if (sflist == null || sflist.Length == 0)
                 return;
             this.DoOpen(sflist[0], true);
         }
@@ -1033,9 +1033,9 @@ namespace DXPresentation
             if (slide.GetMaxPage() != 0 && bNextWindow && nextWindow != null)
                 SetNextWindow(currentPage);
             if (slide.GetMaxPage() != 0 && bSideShow)
-                SetNextWindowSideShow(page);
+                SetNextWindowSideShow(currentPage);
             if (slide.GetMaxPage() != 0 && bDisplayNextWord)
-                SetNextWord(page);
+                SetNextWord(currentPage);
 
             DoReopenJumpWindow();
             addSlideToolStripMenuItem_Click(this, null);
@@ -1159,7 +1159,8 @@ namespace DXPresentation
         private void webBrowser_Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {
             this.DoMirroringWeb();
-            webToolStripComboBoxURI.Text = webBrowser.Url.AbsoluteUri;
+            if (webBrowser.Url != null)
+                webToolStripComboBoxURI.Text = webBrowser.Url.AbsoluteUri;
             bWebLoading = true;
         }
 
