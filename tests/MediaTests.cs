@@ -156,16 +156,23 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                App.Folder(".video gone.avi\n.video bad.avi\n.video2 bad.avi\n");
+                App.Folder(".video gone.avi\n.video bad.avi\n.video2 bad.avi\n.video2 v.avi\n.video2 bad.avi\n");
                 File.WriteAllText("bad.avi", "not a video");
+                Avi("v.avi", 20, 100000);
                 List<string> said = new List<string>();
                 using (Messages(said))
                 {
                     MainForm f = App.Start();
                     Assert.Equal("1:video is not exists", Errors());
-                    Assert.Equal(2, App.Get<CSlide>(f, "slide").GetMaxPage());
+                    Assert.Equal(4, App.Get<CSlide>(f, "slide").GetMaxPage());
                     App.Key(f, Keys.Right);
                     Assert.Equal("VIDEO ERROR|VIDEO2 ERROR", string.Join("|", said.Distinct()));
+                    App.Key(f, Keys.Right);
+                    said.Clear();
+                    App.Key(f, Keys.Right);
+                    App.Pump(200);
+                    Assert.Equal(3, App.Page(f));
+                    Assert.Equal("VIDEO2 ERROR", said.Distinct().Single());
                     Assert.False(App.Get<Panel>(f, "videoPanel").Visible);
                     f.Close();
                 }

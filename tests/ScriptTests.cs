@@ -147,6 +147,20 @@ namespace DXPresentation.Tests
         }
 
         [Fact]
+        public void Centred_lines_share_the_text_centre()
+        {
+            App.Ui(() =>
+            {
+                MainForm f = App.Start(".textalign center\nabc\\nd\\ne\n");
+                ArrayList m = Meshes(f);
+                float centre = (m.Cast<object>().Min(x => F(x, "tx")) + m.Cast<object>().Max(x => F(x, "tx") + F(x, "incx"))) / 2;
+                foreach (var line in m.Cast<object>().GroupBy(x => F(x, "ty")))
+                    Assert.Equal(centre, (line.Min(x => F(x, "tx")) + line.Max(x => F(x, "tx") + F(x, "incx"))) / 2, 3);
+                f.Close();
+            });
+        }
+
+        [Fact]
         public void Random_words_fade_out_to_zero()
         {
             object word = Activator.CreateInstance(typeof(MainForm).GetNestedType("FMesh", System.Reflection.BindingFlags.NonPublic), true);
@@ -171,7 +185,7 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                MainForm f = App.Start(".label a Alpha\nOne\n.goto zed\nSkipped\n.label b Beta\nTwo\n.label zed\n.toc\n");
+                MainForm f = App.Start(".label a Alpha\nOne\n.goto zed\nSkipped\n.label b Beta\nTwo\n.label zed\n.toc\n.label x\n.goto y\n.label y\n.goto x\nEnd\n");
                 Assert.Equal(new[] { "0 1 ALPHA", "3 2 BETA" }, App.Get<ArrayList>(f, "TheIndexTextList").Cast<MainForm.IndexElement>().Select(i => i.page + " " + i.indexText));
                 Assert.False(App.Get<bool>(f, "bDisplayIndex"));
                 App.Key(f, Keys.Right);
@@ -181,6 +195,9 @@ namespace DXPresentation.Tests
                 App.Key(f, Keys.Left);
                 Assert.Equal(3, App.Page(f));
                 Assert.False(App.Get<bool>(f, "bDisplayIndex"));
+                App.Key(f, Keys.End);
+                App.Key(f, Keys.Left);
+                Assert.Contains(App.Page(f), new[] { 5, 6 });
                 f.Close();
             });
         }
@@ -190,14 +207,22 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                string dir = App.Folder("First\n.execute run.exe done\n.load other.txt\n");
+                string dir = App.Folder("First\n.execute run.exe Done\n.load other.txt\n");
                 File.WriteAllText(Path.Combine(dir, "run.exe"), "#!/bin/sh\ntouch \"$1\"\n");
                 File.WriteAllText(Path.Combine(dir, "other.txt"), "Other slide\n");
                 System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "run.exe")).WaitForExit();
                 MainForm f = App.Start();
+                string asked = null;
+                App.WhenShown("MessageBoxForm", w => { asked = App.Get<string>(w, "msgbox_text"); w.DialogResult = DialogResult.No; });
                 App.Key(f, Keys.Right);
-                for (int i = 0; i < 50 && !File.Exists(Path.Combine(dir, "done")); i++) App.Pump(20);
-                Assert.True(File.Exists(Path.Combine(dir, "done")));
+                Assert.Equal("Execute run.exe Done ?", asked);
+                App.Pump(300);
+                Assert.False(File.Exists(Path.Combine(dir, "Done")));
+                App.Key(f, Keys.Left);
+                App.WhenShown("MessageBoxForm", w => w.DialogResult = DialogResult.Yes);
+                App.Key(f, Keys.Right);
+                for (int i = 0; i < 50 && !File.Exists(Path.Combine(dir, "Done")); i++) App.Pump(20);
+                Assert.True(File.Exists(Path.Combine(dir, "Done")));
                 App.Key(f, Keys.Right);
                 Assert.Equal(Path.Combine(dir, "other.txt"), App.Get(f, "lastOpenedFileName"));
                 Assert.Equal(0, App.Page(f));

@@ -621,7 +621,7 @@ namespace DXPresentation
                 Vector3 v1t = v1 + (v1 - vcent);
                 Vector3 v2t = v2 + (v2 - vcent);
 
-                int vi = i * 18;
+                int vi = nv * 3;
                 testv[vi + 0].X = v0.X; testv[vi + 0].Y = v0.Y; testv[vi + 0].Z = v0.Z; 
                     testv[vi + 0].Color = colori;
                 testv[vi + 1].X = v1.X; testv[vi + 1].Y = v1.Y; testv[vi + 1].Z = v1.Z;

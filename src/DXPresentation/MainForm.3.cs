@@ -129,6 +129,10 @@ namespace DXPresentation
                     loadedFontTextureName = s.fontTextureName;
                     if(File.Exists(s.fontTextureName))
                     {
+                        if(fontTexture != null)
+                        {
+                            fontTexture.Dispose();
+                        }
                         fontTexture = TextureLoader.FromFile(device, s.fontTextureName, 0, 0, 1, Usage.None, Format.Unknown, Pool.Managed, Filter.None, Filter.None, 0);
                     }
                     else
@@ -340,7 +344,15 @@ namespace DXPresentation
             {
                 toolStripVideo.Visible = true;
                 this.videoDisposeList.Add(this.video);
-                this.video = new Video(s.text);
+                try
+                {
+                    this.video = new Video(s.text);
+                }
+                catch
+                {
+                    MessageBox.Show("VIDEO2 ERROR");
+                    return;
+                }
                 this.video.RenderToTexture(device);
                 this.video.TextureReadyToRender += new TextureRenderEventHandler(RenderIt);
             }
@@ -441,7 +453,7 @@ namespace DXPresentation
                         slide.GetSlideElement(q, ref s);
                         if (s.type != CSlideElement.TYPE.TYPE_IMAGE)
                         {
-                            q += d;
+                            q += (d == 0) ? 1 : d;
                             continue;
                         }
                         if (this.nextTextureName == s.text)
@@ -450,7 +462,7 @@ namespace DXPresentation
                         }
                         if (File.Exists(s.text) == false)
                         {
-                            q += d;
+                            q += (d == 0) ? 1 : d;
                             continue;
                         }
                         try
@@ -878,8 +890,8 @@ namespace DXPresentation
                 }
                 for (int ai = 0; ai < this.meshes.Count * 2; ai++)
                 {
-                    int i = this.rand.Next(this.meshes.Count - 1);
-                    int j = this.rand.Next(this.meshes.Count - 1);
+                    int i = this.rand.Next(this.meshes.Count);
+                    int j = this.rand.Next(this.meshes.Count);
                     int dt = iArr[i];
                     iArr[i] = iArr[j];
                     iArr[j] = dt;

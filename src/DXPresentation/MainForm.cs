@@ -264,6 +264,7 @@ namespace DXPresentation {
 		Texture footerTexture;
 		ImageInformation footerTextureInfo;
 		int fullFrameExportCounter;
+		int gotoHops;
 		int headerCounter;
 		Microsoft.DirectX.Direct3D.Font headerFont;
 		int indexBgHeight;
@@ -375,7 +376,11 @@ namespace DXPresentation {
 			DoLaunchSideShow();
 			bool bStartupFrag = false;
 
-			DXInit();
+			if (DXInit() == false) {
+				this.Close();
+				Application.Exit();
+				return;
+			}
 
 			//create slide
 			slide = new CSlide();
@@ -557,6 +562,8 @@ namespace DXPresentation {
 
 
 		private void CreateCountDownFont() {
+			if (this.CountDownFont != null) this.CountDownFont.Dispose();
+			if (this.SmallSizeFont != null) this.SmallSizeFont.Dispose();
 			FontDescription fd = new FontDescription();
 			fd.Height = 255;
 			fd.Weight = FontWeight.Heavy;
@@ -601,7 +608,7 @@ namespace DXPresentation {
 				this.CreateDirect3D();
 				device_DeviceReset(this, null);		//これ呼んだ後に、即時にヴィーディオをロードできないといけない
 				this.bPause = false;
-			} catch (Direct3DXException e) {
+			} catch (DirectXException e) {
 				MessageBox.Show(e.Message, "DIRECTX ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
@@ -632,6 +639,7 @@ namespace DXPresentation {
 
 			//for Fonts
 			this.CreateCountDownFont();
+			if (d3dline != null) d3dline.Dispose();
 			d3dline = new Line(device);
 
 			//for texture reload

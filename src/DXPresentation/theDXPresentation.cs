@@ -27,6 +27,7 @@ namespace DXPresentation
                 return;
             }
 
+            DisposeTreeButtonMeshes(OldTreeButtons);
             OldTreeButtons = (ArrayList)TreeButtons.Clone();
 
             for (int i = OldTreeButtons.Count - 1; i >= 0; i--) {
@@ -226,6 +227,7 @@ namespace DXPresentation
             else if (se.fontTextureName != loadedFontTextureName) {
                 loadedFontTextureName = se.fontTextureName;
                 if (File.Exists(se.fontTextureName)) {
+                    if (fontTexture != null) fontTexture.Dispose();
                     fontTexture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, se.fontTextureName, 0, 0, 1, 0, Microsoft.DirectX.Direct3D.Format.Unknown, Microsoft.DirectX.Direct3D.Pool.Managed, Microsoft.DirectX.Direct3D.Filter.None, Microsoft.DirectX.Direct3D.Filter.None, 0);
                 }
                 else {
@@ -431,6 +433,7 @@ namespace DXPresentation
                 if (maxy < y + fm.height) maxy = y + fm.height;
                 if (miny > y) miny = y;
             }
+            font.Dispose();
             float gcy = (miny + maxy) / 2;
             for (int i = 0; i < destMeshes.Count; i++) {
                 FMesh fm = (FMesh)destMeshes[i];
@@ -467,8 +470,10 @@ namespace DXPresentation
                             bool bAltwarning = (Math.Abs(oldy - fm.ty) > 0.2);
                             if (bProcessEnd && bAltwarning) {
                                 bLineFinish = true;
-                                x2 = fm.tx + fm.incx;
-                                startIndex = endIndex = i;
+                                endIndex = i - 1;
+                                float lastOffset = gcx - fm.incx / 2f - fm.tx;
+                                fm.tx += lastOffset;
+                                fm.x += lastOffset;
                             }
                             else if (bProcessEnd) {
                                 x2 = fm.tx + fm.incx;
@@ -664,12 +669,23 @@ namespace DXPresentation
 
         private void ClearTreeButtons() {
             if (OldTreeButtons != null) {
+                DisposeTreeButtonMeshes(OldTreeButtons);
                 OldTreeButtons.Clear();
                 OldTreeButtons = new ArrayList();
             }
             if (TreeButtons != null) {
+                DisposeTreeButtonMeshes(TreeButtons);
                 TreeButtons.Clear();
                 TreeButtons = new ArrayList();
+            }
+        }
+        private void DisposeTreeButtonMeshes(ArrayList buttons) {
+            for (int i = 0; i < buttons.Count; i++) {
+                TreeButton tb = (TreeButton)buttons[i];
+                for (int m = 0; m < tb.meshArrayList.Count; m++) {
+                    FMesh fm = (FMesh)tb.meshArrayList[m];
+                    fm.mesh.Dispose();
+                }
             }
         }
         private bool DoOpen(string name, bool bFullScreenControl) {

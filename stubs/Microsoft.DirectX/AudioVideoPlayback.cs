@@ -1,8 +1,8 @@
 // Stand-in for Managed DirectX 1.1, namespace Microsoft.DirectX.AudioVideoPlayback (this host has no DirectShow).
 // Plain: nothing is heard or shown.
-// Real: a file opens only if TagLib# reads it as audio or video, its Duration is the file's, and the playing
-// position is a clock (Stopwatch) driven by Play, Pause and Stop. Audio raises Ending when the clock reaches the
-// end; a Video rendering to a texture raises TextureReadyToRender about 30 times a second while it plays.
+// Real: a file opens only if TagLib# reads it as audio or video, its Duration and DefaultSize are the file's, and
+// the playing position is a clock (Stopwatch) driven by Play, Pause and Stop. Audio raises Ending when the clock
+// reaches the end; a Video rendering to a texture raises TextureReadyToRender about 30 times a second while it plays.
 // Both events come from a WinForms timer on the thread that created the object.
 
 using System;
@@ -54,6 +54,7 @@ namespace Microsoft.DirectX.AudioVideoPlayback
         public double Duration => clock.Duration;
         public Control Owner { get; set; }
         public Size Size { get; set; }
+        public Size DefaultSize => videoSize;
 
         public double CurrentPosition
         {

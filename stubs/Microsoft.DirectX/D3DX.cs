@@ -497,6 +497,10 @@ namespace Microsoft.DirectX.Direct3D
         public void End()
         {
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class Line
@@ -519,6 +523,10 @@ namespace Microsoft.DirectX.Direct3D
         }
 
         public void End()
+        {
+        }
+
+        public void Dispose()
         {
         }
     }

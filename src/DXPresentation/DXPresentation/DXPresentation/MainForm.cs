@@ -536,7 +536,7 @@ namespace DXPresentation
                 if (bSpotLight == true)
                 {
                     float fSpeed1 = 0.5f;
-                    color = Color.FromArgb((int)(color.R * fSpeed1),
+                    color = Color.FromArgb(color.A, (int)(color.R * fSpeed1),
                         (int)(color.G * fSpeed1), (int)(color.B * fSpeed1));
                 }
                 pp = new System.Drawing.Point(0, 0);
@@ -735,8 +735,8 @@ namespace DXPresentation
                         if (videoDrawMode == VideoDrawMode.TOTEXTURE && video != null)
                         {
                             device.SetTexture(0, nowTexture);
-                            int videoWidth = 640;
-                            int videoHeight = 480;
+                            int videoWidth = video.DefaultSize.Width;
+                            int videoHeight = video.DefaultSize.Height;
                             if (videoHeight != 0)
                             {
                                 aspect = (float)videoWidth / (float)videoHeight;

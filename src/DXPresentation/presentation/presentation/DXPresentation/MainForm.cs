@@ -278,7 +278,7 @@ namespace DXPresentation
 			float r = 1;
 			sphereMesh = Mesh.Sphere(device,r,pictureMeshDiv,indexBgMargin);
 			sphereMesh.ComputeNormals();
-			Mesh newMesh = (Mesh)sphereMesh.Clone(cylinderMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
+			Mesh newMesh = (Mesh)sphereMesh.Clone(sphereMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
 			Mesh mesh = newMesh;
 			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])mesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
 			for(int i=0;i<data.Length;i++){
@@ -441,12 +441,16 @@ namespace DXPresentation
 			}
 			loadedFooterImageFileName = name;
 			try{
+				if (footerTexture != null) footerTexture.Dispose();
+				if (footerSprite != null) footerSprite.Dispose();
 				footerTextureInfo = TextureLoader.ImageInformationFromFile(name);
 				footerTexture = TextureLoader.FromFile(device,name,0,0,
 					1,Usage.None,Format.Unknown,Pool.Managed,Filter.None,Filter.None,0);
 				footerSprite = new Sprite(device);
 				footerCounter = footerCounterMax;
 			}catch{
+				loadedFooterImageFileName = "";
+				footerTexture = null;
 				MessageBox.Show("DoLoadFooter "+name);
 				return false;
 			}
@@ -460,8 +464,11 @@ namespace DXPresentation
 				return false;
 			}
 			n += 4;
-			string filename = cmd.Substring(0,n);
-			string arg      = cmd.Length > n ? cmd.Substring(n+1) : "";
+			string filename = _cmd.Substring(0,n);
+			string arg      = cmd.Length > n ? _cmd.Substring(n+1) : "";
+			if (MessageBox.Show("Execute "+filename + " " + arg + " ?", "EXECUTE", MessageBoxButtons.YesNo) != DialogResult.Yes){
+				return false;
+			}
 
 			Process p;
 			p = new Process();
@@ -493,12 +500,16 @@ namespace DXPresentation
 			}
 			loadedBgImageFileName = name;
 			try{
+				if (bgTexture != null) bgTexture.Dispose();
+				if (bgSprite != null) bgSprite.Dispose();
 				bgTextureInfo = TextureLoader.ImageInformationFromFile(name);
 				bgTexture = TextureLoader.FromFile(device,name,0,0,
 					1,Usage.None,Format.Unknown,Pool.Managed,Filter.None,Filter.None,0);
 				bgSprite = new Sprite(device);
 				bgCounter = bgCounterMax;
 			}catch{
+				loadedBgImageFileName = "";
+				bgTexture = null;
 				return false;
 			}
 			return true;
@@ -608,8 +619,10 @@ namespace DXPresentation
 			//ゴトー
 			if (se.type ==  CSlideElement.TYPE.TYPE_GOTO){
 				int a = SearchLabel(se.text);
-				if (a != -1 && a != page){
+				if (a != -1 && a != page && gotoHops < slide.GetMaxPage()){
+					gotoHops++;
 					SetPageWithDir(a,dir);
+					gotoHops = 0;
 					return true;
 				}
 			}
