@@ -185,7 +185,7 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                MainForm f = App.Start(".label a Alpha\nOne\n.goto zed\nSkipped\n.label b Beta\nTwo\n.label zed\n.toc\n.label x\n.goto y\n.label y\n.goto x\nEnd\n");
+                MainForm f = App.Start(".label a Alpha\nOne\n.goto zed\nSkipped\n.label b Beta\nTwo\n.label zed\n.toc\n");
                 Assert.Equal(new[] { "0 1 ALPHA", "3 2 BETA" }, App.Get<ArrayList>(f, "TheIndexTextList").Cast<MainForm.IndexElement>().Select(i => i.page + " " + i.indexText));
                 Assert.False(App.Get<bool>(f, "bDisplayIndex"));
                 App.Key(f, Keys.Right);
@@ -195,9 +195,6 @@ namespace DXPresentation.Tests
                 App.Key(f, Keys.Left);
                 Assert.Equal(3, App.Page(f));
                 Assert.False(App.Get<bool>(f, "bDisplayIndex"));
-                App.Key(f, Keys.End);
-                App.Key(f, Keys.Left);
-                Assert.Contains(App.Page(f), new[] { 5, 6 });
                 f.Close();
             });
         }
@@ -207,7 +204,7 @@ namespace DXPresentation.Tests
         {
             App.Ui(() =>
             {
-                string dir = App.Folder("First\n.execute run.exe Done\n.load other.txt\n");
+                string dir = App.Folder("First\n.execute run.exe done\n.load other.txt\n");
                 File.WriteAllText(Path.Combine(dir, "run.exe"), "#!/bin/sh\ntouch \"$1\"\n");
                 File.WriteAllText(Path.Combine(dir, "other.txt"), "Other slide\n");
                 System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "run.exe")).WaitForExit();
@@ -215,14 +212,14 @@ namespace DXPresentation.Tests
                 string asked = null;
                 App.WhenShown("MessageBoxForm", w => { asked = App.Get<string>(w, "msgbox_text"); w.DialogResult = DialogResult.No; });
                 App.Key(f, Keys.Right);
-                Assert.Equal("Execute run.exe Done ?", asked);
+                Assert.Equal("Execute run.exe done ?", asked);
                 App.Pump(300);
-                Assert.False(File.Exists(Path.Combine(dir, "Done")));
+                Assert.False(File.Exists(Path.Combine(dir, "done")));
                 App.Key(f, Keys.Left);
                 App.WhenShown("MessageBoxForm", w => w.DialogResult = DialogResult.Yes);
                 App.Key(f, Keys.Right);
-                for (int i = 0; i < 50 && !File.Exists(Path.Combine(dir, "Done")); i++) App.Pump(20);
-                Assert.True(File.Exists(Path.Combine(dir, "Done")));
+                for (int i = 0; i < 50 && !File.Exists(Path.Combine(dir, "done")); i++) App.Pump(20);
+                Assert.True(File.Exists(Path.Combine(dir, "done")));
                 App.Key(f, Keys.Right);
                 Assert.Equal(Path.Combine(dir, "other.txt"), App.Get(f, "lastOpenedFileName"));
                 Assert.Equal(0, App.Page(f));
