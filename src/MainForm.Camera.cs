@@ -88,17 +88,17 @@ namespace DXPresentation
             }
             else if (isBirdSpline)
             {
-                int pictureMesh = 1;
+                int steps = 1;
                 if (IsEffectEnable(19))
                 {
                     cutCamCounter++;
-                    if (cutCamCounter > bgCounterMax)
+                    if (cutCamCounter > 10)
                     {
                         cutCamCounter = 0;
-                        pictureMesh = pictureMeshDiv;
+                        steps = 50;
                     }
                 }
-                for (int i = 0; i < pictureMesh; i++)
+                for (int i = 0; i < steps; i++)
                 {
                     birdCounter += 0.002;
                     if (birdCounter > 1.0f)
@@ -121,7 +121,7 @@ namespace DXPresentation
                         out this.lensPos.X, out this.lensPos.Y, out this.lensPos.Z, CSpline.Mode.SPLINE);
 
                     //背景をぐぐっとして。
-                    if (this.lensPos.Z > 0 && pictureMesh != 1)
+                    if (this.lensPos.Z > 0 && steps != 1)
                     {
                         this.lensPos.Z = 0;
                     }
@@ -354,7 +354,7 @@ namespace DXPresentation
             Blasts[i].rx = (float)rand.NextDouble() * 6.28f;
             Blasts[i].len = (float)rand.NextDouble() + 0.1f;
 
-            Blasts[i].waitTime = rand.Next(bgCounterMax);
+            Blasts[i].waitTime = rand.Next(10);
         }
         void SetupBlast()
         {

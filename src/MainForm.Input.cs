@@ -126,12 +126,12 @@ namespace DXPresentation
 			}
 			else
 			    if ( s == "Right, Shift" ) {
-				newpage = currentPage + bgCounterMax;
+				newpage = currentPage + 10;
 				dironly = 1;
 			    }
 			    else
 				if ( s == "Left, Shift" ) {
-				    newpage = currentPage - bgCounterMax; 
+				    newpage = currentPage - 10; 
 				    dironly = -1;
 				}
 				else
@@ -480,7 +480,7 @@ namespace DXPresentation
 		ie.y = ie.ty = i*indexFontHeight + indexBgMargin;
 
 		if ( i == indexFontLine ) {
-		    ie.tx = spotLightCounterMax + indexFontHeight/5;
+		    ie.tx = 20 + indexFontHeight/5;
 		    ie.x = -20.0f;
 		    ie.waitCounter = 0;
 		    ie.counter = 0.0d;
@@ -488,7 +488,7 @@ namespace DXPresentation
 		else {
 		    ie.tx = 20.0f;
 		    ie.x = -220.0f;
-		    ie.waitCounter = bgCounterMax + i;
+		    ie.waitCounter = 10 + i;
 		    ie.counter = 0.0d;
 		}
 
@@ -1043,7 +1043,7 @@ namespace DXPresentation
 
 	void next10ToolStripMenuItem_Click(object sender, EventArgs e)
 	{
-	    SetPage( currentPage + bgCounterMax );
+	    SetPage( currentPage + 10 );
 	}
 
 	void next11ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1090,7 +1090,7 @@ namespace DXPresentation
 
 	    p.vel = vel;
 	    p.pos = pos;
-	    p.life = rand.Next( footerCounterMax ) + footerCounterMax ;
+	    p.life = rand.Next( 30 ) + 30 ;
 	    p.col = col;
 	    p.mode = mode;
 	    p.precount = precount_in;
@@ -1136,9 +1136,9 @@ namespace DXPresentation
 	    sec3ToolStripMenuItem.Checked = ( AutoPlayInterval == 3 );
 	    sec4ToolStripMenuItem.Checked = ( AutoPlayInterval == 4 );
 	    sec5ToolStripMenuItem.Checked = ( AutoPlayInterval == 5 );
-	    sec10ToolStripMenuItem.Checked = ( AutoPlayInterval == bgCounterMax );
-	    sec20ToolStripMenuItem.Checked = ( AutoPlayInterval == spotLightCounterMax );
-	    sec30ToolStripMenuItem.Checked = ( AutoPlayInterval == footerCounterMax );
+	    sec10ToolStripMenuItem.Checked = ( AutoPlayInterval == 10 );
+	    sec20ToolStripMenuItem.Checked = ( AutoPlayInterval == 20 );
+	    sec30ToolStripMenuItem.Checked = ( AutoPlayInterval == 30 );
 
 	    timer_Autoplay.Interval = AutoPlayInterval*1000;
 	    timer_Autoplay.Enabled = bAutoPlay;
@@ -1188,7 +1188,7 @@ namespace DXPresentation
 
 	private void sec10ToolStripMenuItem_Click(object sender, EventArgs e)
 	{
-	    AutoPlayInterval = bgCounterMax;
+	    AutoPlayInterval = 10;
 	    SetAutoPlayMenu();
 	}
     }

@@ -101,7 +101,7 @@ namespace DXPresentation
                     if (bTreeButtonOrphan) {
                         tb.pos = nTb.posTgt;
                         tb.pos.Z += c * 2.0f;
-                        tb.waitTime = spotLightCounterMax + c;
+                        tb.waitTime = 20 + c;
                     }
                     else {
                         tb.waitTime = 0;

@@ -247,7 +247,7 @@ namespace DXPresentation
 				cylinderMesh.Dispose();
 			}
 			float h = 0.4f;
-			cylinderMesh = Mesh.Cylinder(device,0.5f,0.5f,h,100,spotLightCounterMax);
+			cylinderMesh = Mesh.Cylinder(device,0.5f,0.5f,h,100,20);
 			cylinderMesh.ComputeNormals();
 			Mesh newMesh = (Mesh)cylinderMesh.Clone(cylinderMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
 			Mesh mesh = newMesh;
@@ -276,7 +276,7 @@ namespace DXPresentation
 				sphereMesh.Dispose();
 			}
 			float r = 1;
-			sphereMesh = Mesh.Sphere(device,r,pictureMeshDiv,indexBgMargin);
+			sphereMesh = Mesh.Sphere(device,r,50,40);
 			sphereMesh.ComputeNormals();
 			Mesh newMesh = (Mesh)sphereMesh.Clone(sphereMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
 			Mesh mesh = newMesh;
@@ -800,7 +800,7 @@ namespace DXPresentation
 				ss.Text = GetText(currentPage+i,true);
 				Color c  = GetBgColor(currentPage+i);
 				Color c2 = Color.Black;
-				if (IsColorDiff(c,c2,indexBgMargin)){
+				if (IsColorDiff(c,c2,40)){
 					c = Color.Gray;
 				}
 				ss.ForeColor = c2;

@@ -21,7 +21,7 @@ namespace DXPresentation
         /// </summary>
         private void sec20ToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            AutoPlayInterval = spotLightCounterMax; 
+            AutoPlayInterval = 20; 
             this.SetAutoPlayMenu();
         }
 
@@ -31,7 +31,7 @@ namespace DXPresentation
         /// </summary>
         private void sec30ToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            AutoPlayInterval = footerCounterMax;
+            AutoPlayInterval = 30;
             this.SetAutoPlayMenu();
         }
 
@@ -1061,7 +1061,7 @@ namespace DXPresentation
                 {
                     Color backColor = element.bgcolor2;
                     Color foreColor = element.color;
-                    if (IsColorDiff(backColor, foreColor, spotLightCounterMax))
+                    if (IsColorDiff(backColor, foreColor, 20))
                     {
                         backColor = Color.Black;
                         foreColor = Color.White;

@@ -295,7 +295,7 @@ namespace DXPresentation
             //--------------------------
             // モジ座標処理(アニメーション)
             bool bAbduction = IsEffectEnable(16);
-            bool bRandomWords = IsEffectEnable(spotLightCounterMax);
+            bool bRandomWords = IsEffectEnable(20);
             bool bNimotu = IsEffectEnable(26);
             for (int ad = 0; ad < attendancetimes; ad++)
             {
@@ -486,10 +486,10 @@ namespace DXPresentation
 
                 Color c1, c2;
                 c1 = new Color();
-                c1 = Color.FromArgb(indexBgMargin, (int)(color1.R * percent),
+                c1 = Color.FromArgb(40, (int)(color1.R * percent),
                     (int)(color1.G * percent), (int)(color1.B * percent));
                 c2 = new Color();
-                c2 = Color.FromArgb(indexBgMargin, (int)color2.R,
+                c2 = Color.FromArgb(40, (int)color2.R,
                     (int)color2.G, (int)color2.B);
 
                 MakeBackGroundMesh(c1, c2, pictureBox.ClientSize.Width, pictureBox.ClientSize.Height);
@@ -903,7 +903,7 @@ namespace DXPresentation
                         }
                         else if (bFadeEffect == true)
                         {//フェードエフェクト
-                            if (mesh.mojiAlpha < 255) { mesh.mojiAlpha += bgCounterMax; }
+                            if (mesh.mojiAlpha < 255) { mesh.mojiAlpha += 10; }
                             if (mesh.mojiAlpha > 255) { mesh.mojiAlpha = 255; }
                         }
                         else if (bRandomWords == false)
@@ -1035,7 +1035,7 @@ namespace DXPresentation
                     if (IsEffectEnable(11) == true)
                     {
                         lookatPosTgt = lookatPosTgt2;
-                        if (IsEffectEnable(bgCounterMax) == true)
+                        if (IsEffectEnable(10) == true)
                         {
                             lensPosTgt.X = lensPosTgt2.X;
                             lensPosTgt.Y = lensPosTgt2.Y;
@@ -1083,7 +1083,7 @@ namespace DXPresentation
                 else//ツリー
                 {
                     TreeButtonBlinkCounter++;
-                    if (TreeButtonBlinkCounter > footerCounterMax)
+                    if (TreeButtonBlinkCounter > 30)
                     {
                         TreeButtonBlinkIndex = -1;
                         TreeButtonBlinkCounter = 0;

@@ -396,7 +396,7 @@ namespace DXPresentation {
 			bgRed = bgBlue = bgGreen = 0.0;
 			bgRed2 = bgBlue2 = bgGreen2 = 0.0;
 			tgtBgColor = Color.Black;
-			tgtBgColor2 = Color.FromArgb(bgCounterMax, bgCounterMax, pictureMeshDiv);
+			tgtBgColor2 = Color.FromArgb(10, 10, 50);
 
 			//ファイルを開く
 			if (cl.Length >= 2) {
@@ -820,7 +820,7 @@ namespace DXPresentation {
             this.upVector.Z = (float) (this.rand.NextDouble() * upSlope);
             this.upVector.Normalize();
 
-            this.rCamCounter = this.rand.Next(footerCounterMax, 180);
+            this.rCamCounter = this.rand.Next(30, 180);
         }
 	}
 }

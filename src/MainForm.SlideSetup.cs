@@ -715,8 +715,8 @@ namespace DXPresentation
                     randValueRX = GetRand(-randValueR_MAX,randValueR_MAX);
                     randValueRY = GetRand(-randValueR_MAX,randValueR_MAX);
                     randValueRZ = GetRand(-randValueR_MAX,randValueR_MAX);
-                    alphaDelta = rand.Next(spotLightCounterMax) + 3;
-                    alpha = rand.Next(235) + spotLightCounterMax;
+                    alphaDelta = rand.Next(20) + 3;
+                    alpha = rand.Next(235) + 20;
                     if(bAll == false
                         && fm.mojiAlpha != 0)
                     {

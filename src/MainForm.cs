@@ -418,7 +418,7 @@ namespace DXPresentation {
 				Random ra = new Random();
 
 
-				for (int i = 0; i < bgCounterMax; i++) {
+				for (int i = 0; i < 10; i++) {
 					int start = ra.Next(Math.Max(Points.Count - 3, 0));
 					if (start < 0) {
 						start = 0;
