@@ -572,14 +572,14 @@ namespace DXPresentation
                                                 LockFlags.None, 
                                                 mesh.NumberFaces * 3);
 
-            int nPrim = mesh.NumberFaces * 18;
+            int nVertices = mesh.NumberFaces * 18;
             VertexBuffer backLightVB = new VertexBuffer(typeof(CustomVertex.PositionColored), 
-                                                        nPrim, 
+                                                        nVertices, 
                                                         device, 
                                                         0, 
                                                         VertexFormats.Position | VertexFormats.Diffuse,
                                                         Pool.Managed);
-            CustomVertex.PositionColored[] testv = new CustomVertex.PositionColored[nPrim];
+            CustomVertex.PositionColored[] backLightVertices = new CustomVertex.PositionColored[nVertices];
 
             Color c = Color.FromArgb((int)(alpha * 60), 255, 255, 255);
             int colori = c.ToArgb();
@@ -622,44 +622,44 @@ namespace DXPresentation
                 Vector3 v2t = v2 + (v2 - vcent);
 
                 int vi = nv * 3;
-                testv[vi + 0].X = v0.X; testv[vi + 0].Y = v0.Y; testv[vi + 0].Z = v0.Z; 
-                    testv[vi + 0].Color = colori;
-                testv[vi + 1].X = v1.X; testv[vi + 1].Y = v1.Y; testv[vi + 1].Z = v1.Z;
-                    testv[vi + 1].Color = colori;
-                testv[vi + 2].X = v1t.X; testv[vi + 2].Y = v1t.Y; testv[vi + 2].Z = v1t.Z;
-                    testv[vi + 2].Color = trans0i;
-                testv[vi + 3].X = v0t.X; testv[vi + 3].Y = v0t.Y; testv[vi + 3].Z = v0t.Z;
-                    testv[vi + 3].Color = trans0i;
-                testv[vi + 4].X = v1t.X; testv[vi + 4].Y = v1t.Y; testv[vi + 4].Z = v1t.Z;
-                    testv[vi + 4].Color = trans0i;
-                testv[vi + 5].X = v0.X; testv[vi + 5].Y = v0.Y; testv[vi + 5].Z = v0.Z;
-                    testv[vi + 5].Color = colori;
+                backLightVertices[vi + 0].X = v0.X; backLightVertices[vi + 0].Y = v0.Y; backLightVertices[vi + 0].Z = v0.Z; 
+                    backLightVertices[vi + 0].Color = colori;
+                backLightVertices[vi + 1].X = v1.X; backLightVertices[vi + 1].Y = v1.Y; backLightVertices[vi + 1].Z = v1.Z;
+                    backLightVertices[vi + 1].Color = colori;
+                backLightVertices[vi + 2].X = v1t.X; backLightVertices[vi + 2].Y = v1t.Y; backLightVertices[vi + 2].Z = v1t.Z;
+                    backLightVertices[vi + 2].Color = trans0i;
+                backLightVertices[vi + 3].X = v0t.X; backLightVertices[vi + 3].Y = v0t.Y; backLightVertices[vi + 3].Z = v0t.Z;
+                    backLightVertices[vi + 3].Color = trans0i;
+                backLightVertices[vi + 4].X = v1t.X; backLightVertices[vi + 4].Y = v1t.Y; backLightVertices[vi + 4].Z = v1t.Z;
+                    backLightVertices[vi + 4].Color = trans0i;
+                backLightVertices[vi + 5].X = v0.X; backLightVertices[vi + 5].Y = v0.Y; backLightVertices[vi + 5].Z = v0.Z;
+                    backLightVertices[vi + 5].Color = colori;
 
-                testv[vi + 6].X = v1.X; testv[vi + 6].Y = v1.Y; testv[vi + 6].Z = v1.Z;
-                    testv[vi + 6].Color = colori;
-                testv[vi + 7].X = v2.X; testv[vi + 7].Y = v2.Y; testv[vi + 7].Z = v2.Z;
-                    testv[vi + 7].Color = colori;
-                testv[vi + 8].X = v2t.X; testv[vi + 8].Y = v2t.Y; testv[vi + 8].Z = v2t.Z;
-                    testv[vi + 8].Color = trans0i;
-                testv[vi + 9].X = v1t.X; testv[vi + 9].Y = v1t.Y; testv[vi + 9].Z = v1t.Z;
-                    testv[vi + 9].Color = trans0i;
-                testv[vi + 10].X = v2t.X; testv[vi + 10].Y = v2t.Y; testv[vi + 10].Z = v2t.Z;
-                    testv[vi + 10].Color = trans0i;
-                testv[vi + 11].X = v1.X; testv[vi + 11].Y = v1.Y; testv[vi + 11].Z = v1.Z;
-                    testv[vi + 11].Color = colori;
+                backLightVertices[vi + 6].X = v1.X; backLightVertices[vi + 6].Y = v1.Y; backLightVertices[vi + 6].Z = v1.Z;
+                    backLightVertices[vi + 6].Color = colori;
+                backLightVertices[vi + 7].X = v2.X; backLightVertices[vi + 7].Y = v2.Y; backLightVertices[vi + 7].Z = v2.Z;
+                    backLightVertices[vi + 7].Color = colori;
+                backLightVertices[vi + 8].X = v2t.X; backLightVertices[vi + 8].Y = v2t.Y; backLightVertices[vi + 8].Z = v2t.Z;
+                    backLightVertices[vi + 8].Color = trans0i;
+                backLightVertices[vi + 9].X = v1t.X; backLightVertices[vi + 9].Y = v1t.Y; backLightVertices[vi + 9].Z = v1t.Z;
+                    backLightVertices[vi + 9].Color = trans0i;
+                backLightVertices[vi + 10].X = v2t.X; backLightVertices[vi + 10].Y = v2t.Y; backLightVertices[vi + 10].Z = v2t.Z;
+                    backLightVertices[vi + 10].Color = trans0i;
+                backLightVertices[vi + 11].X = v1.X; backLightVertices[vi + 11].Y = v1.Y; backLightVertices[vi + 11].Z = v1.Z;
+                    backLightVertices[vi + 11].Color = colori;
 
-                testv[vi + 12].X = v2.X; testv[vi + 12].Y = v2.Y; testv[vi + 12].Z = v2.Z;
-                    testv[vi + 12].Color = colori;
-                testv[vi + 13].X = v0.X; testv[vi + 13].Y = v0.Y; testv[vi + 13].Z = v0.Z;
-                    testv[vi + 13].Color = colori;
-                testv[vi + 14].X = v0t.X; testv[vi + 14].Y = v0t.Y; testv[vi + 14].Z = v0t.Z;
-                    testv[vi + 14].Color = trans0i;
-                testv[vi + 15].X = v2t.X; testv[vi + 15].Y = v2t.Y; testv[vi + 15].Z = v2t.Z;
-                    testv[vi + 15].Color = trans0i;
-                testv[vi + 16].X = v0t.X; testv[vi + 16].Y = v0t.Y; testv[vi + 16].Z = v0t.Z;
-                    testv[vi + 16].Color = trans0i;
-                testv[vi + 17].X = v2.X; testv[vi + 17].Y = v2.Y; testv[vi + 17].Z = v2.Z;
-                    testv[vi + 17].Color = colori;
+                backLightVertices[vi + 12].X = v2.X; backLightVertices[vi + 12].Y = v2.Y; backLightVertices[vi + 12].Z = v2.Z;
+                    backLightVertices[vi + 12].Color = colori;
+                backLightVertices[vi + 13].X = v0.X; backLightVertices[vi + 13].Y = v0.Y; backLightVertices[vi + 13].Z = v0.Z;
+                    backLightVertices[vi + 13].Color = colori;
+                backLightVertices[vi + 14].X = v0t.X; backLightVertices[vi + 14].Y = v0t.Y; backLightVertices[vi + 14].Z = v0t.Z;
+                    backLightVertices[vi + 14].Color = trans0i;
+                backLightVertices[vi + 15].X = v2t.X; backLightVertices[vi + 15].Y = v2t.Y; backLightVertices[vi + 15].Z = v2t.Z;
+                    backLightVertices[vi + 15].Color = trans0i;
+                backLightVertices[vi + 16].X = v0t.X; backLightVertices[vi + 16].Y = v0t.Y; backLightVertices[vi + 16].Z = v0t.Z;
+                    backLightVertices[vi + 16].Color = trans0i;
+                backLightVertices[vi + 17].X = v2.X; backLightVertices[vi + 17].Y = v2.Y; backLightVertices[vi + 17].Z = v2.Z;
+                    backLightVertices[vi + 17].Color = colori;
                 nv += 6;
             }
 
@@ -667,7 +667,7 @@ namespace DXPresentation
             mesh.UnlockVertexBuffer();
 
             GraphicsStream gps = backLightVB.Lock(0, 0, 0);
-            gps.Write(testv);
+            gps.Write(backLightVertices);
             backLightVB.Unlock();
             gps.Dispose();
 

@@ -541,16 +541,16 @@ namespace DXPresentation
 		return;
 
 	    FMesh m = (FMesh)meshes[ idx ];
-	    int pile = m.montaIndex;
+	    int montaIdx = m.montaIndex;
 
-	    if ( pile == -1 )
+	    if ( montaIdx == -1 )
 		return;
 
 	    bool bPrevMontaEnable = m.montaEnable;
 
 	    for ( int i = 0 ; i < meshes.Count ; i++ ) {
 		FMesh mi = (FMesh)meshes[i];
-		if ( mi.montaIndex == pile ) {
+		if ( mi.montaIndex == montaIdx ) {
 		    mi.montaEnable = ! bPrevMontaEnable;
 		}
 	    }

@@ -184,14 +184,14 @@ namespace DXPresentation
                 lensPosTgt.X = (float)(leftX + rightX) / 2;
                 lensPosTgt.Y = (float)(topY + bottomY) / 2;
 
-                float vertFactor = Math.Abs(rightX - leftX) / aspectRatio;
-                float horiFactor = Math.Abs(bottomY - topY);
+                float widthFactor = Math.Abs(rightX - leftX) / aspectRatio;
+                float heightFactor = Math.Abs(bottomY - topY);
                 float maxFactor = 0;
-                if (vertFactor > horiFactor) {
-                    maxFactor = vertFactor;
+                if (widthFactor > heightFactor) {
+                    maxFactor = widthFactor;
                 }
                 else {
-                    maxFactor = horiFactor;
+                    maxFactor = heightFactor;
                 }
 
                 lensPosTgt.Z = -maxFactor * 1.6f + currentSE.cameraOz;
@@ -208,7 +208,7 @@ namespace DXPresentation
             }
         }
         private void SetupText_local(ArrayList destMeshes, CSlideElement se, float x0, ref float minx, ref float maxx, ref float miny, ref float maxy, bool bOffsetY) {
-            double particleImageLifeTime = 0;
+            double particlePrecount = 0;
 
             FadeEffectCounter = 0;
             PanCamEffectCounter = 0;
@@ -217,7 +217,7 @@ namespace DXPresentation
             tgtBgColor2 = se.bgcolor2;
 
             bool bExplodingTextEnable = IsEffectEnable(3);
-            bool bDissolveText = IsEffectEnable(23);
+            bool bPoint3Effect = IsEffectEnable(23);
 
             if (se.fontTextureName == "") {
                 if (fontTexture != null) fontTexture.Dispose();
@@ -372,7 +372,7 @@ namespace DXPresentation
                 GlyphMetricsFloat[] result;
 
                 Mesh mesh = Mesh.TextFromFont(device, font, str, 0.003f, 0.09f, out result);
-                if (se.fontTextureName != "" || bExplodingTextEnable || bDissolveText || IsEffectEnable(22)) {
+                if (se.fontTextureName != "" || bExplodingTextEnable || bPoint3Effect || IsEffectEnable(22)) {
                     Mesh mesh2 = mesh.Clone(mesh.Options.Value, VertexFormats.Position | VertexFormats.Normal | VertexFormats.Texture1, device);
                     mesh.Dispose();
                     mesh = mesh2;
@@ -467,8 +467,8 @@ namespace DXPresentation
                             bool bLineFinish = false;
                             int endIndex = 0;
                             bool bProcessEnd = (i == destMeshes.Count - 1);
-                            bool bAltwarning = (Math.Abs(oldy - fm.ty) > 0.2);
-                            if (bProcessEnd && bAltwarning) {
+                            bool bNewLine = (Math.Abs(oldy - fm.ty) > 0.2);
+                            if (bProcessEnd && bNewLine) {
                                 bLineFinish = true;
                                 endIndex = i - 1;
                                 float lastOffset = gcx - fm.incx / 2f - fm.tx;
@@ -480,7 +480,7 @@ namespace DXPresentation
                                 bLineFinish = true;
                                 endIndex = i;
                             }
-                            else if (bAltwarning) {
+                            else if (bNewLine) {
                                 bLineFinish = true;
                                 endIndex = i - 1;
                             }
@@ -532,8 +532,8 @@ namespace DXPresentation
                             vertPos.X = vs2[j].X + fm.tx;
                             vertPos.Y = vs2[j].Y + fm.ty;
                             vertPos.Z = vs2[j].Z + fm.tz;
-                            AddParticle(vertPos, normal, fm.col, ParticleMode.SPARK, (int)particleImageLifeTime);
-                            particleImageLifeTime += 0.02;
+                            AddParticle(vertPos, normal, fm.col, ParticleMode.SPARK, (int)particlePrecount);
+                            particlePrecount += 0.02;
                         }
                     }
                     ((Mesh)mesh).UnlockVertexBuffer();
@@ -586,7 +586,7 @@ namespace DXPresentation
                     }
                     ((Mesh)mesh).UnlockVertexBuffer();
                 }
-                point3counterDelta = 10d / point3Path.GetPoints();
+                point3counterDelta = 10d / point3Path.GetPointCount();
             }
         }
 
@@ -738,12 +738,12 @@ namespace DXPresentation
             if (slide == null)
                 return false;
 
-            CSlideElement currentSE = null;
+            CSlideElement se = null;
             int start = currentPage + 1;
 
             for (int i = start; i < slide.GetMaxPage(); i++) {
-                if (slide.GetSlideElement(i, ref currentSE)) {
-                    if (currentSE.label != "" && currentSE.label.Length > 0 && currentSE.label[0] == keyValue) {
+                if (slide.GetSlideElement(i, ref se)) {
+                    if (se.label != "" && se.label.Length > 0 && se.label[0] == keyValue) {
                         SetPage(i);
                         return true;
                     }
@@ -751,8 +751,8 @@ namespace DXPresentation
             }
 
             for (int i = 0; i < start - 1; i++) {
-                if (slide.GetSlideElement(i, ref currentSE)) {
-                    if (currentSE.label != "" && currentSE.label.Length > 0 && currentSE.label[0] == keyValue) {
+                if (slide.GetSlideElement(i, ref se)) {
+                    if (se.label != "" && se.label.Length > 0 && se.label[0] == keyValue) {
                         SetPage(i);
                         return true;
                     }
@@ -765,10 +765,10 @@ namespace DXPresentation
             if (slide == null)
                 return -1;
 
-            CSlideElement currentSE = null;
+            CSlideElement se = null;
             for (int i = 0; i < slide.GetMaxPage(); i++) {
-                if (slide.GetSlideElement(i, ref currentSE)) {
-                    if (currentSE.label != "" && currentSE.label == gotoLabel) {
+                if (slide.GetSlideElement(i, ref se)) {
+                    if (se.label != "" && se.label == gotoLabel) {
                         return i;
                     }
                 }

@@ -56,24 +56,24 @@ namespace DXPresentation
 				ii = 0;
 			}
 			for(int i=0;i<ii;i++){
-				Point finalPoint  = (Point)se.graf[i];
+				Point srcPoint  = (Point)se.graf[i];
 				Point destpoint = (Point)se.graf[i+1];
-				if (finalPoint.X == -1 || destpoint.X == -1){
+				if (srcPoint.X == -1 || destpoint.X == -1){
 					continue;
 				}
-				pv[0].X = finalPoint.X;
-				pv[0].Y = finalPoint.Y;
+				pv[0].X = srcPoint.X;
+				pv[0].Y = srcPoint.Y;
 				float diffx;
-				if (finalPoint.X == destpoint.X){
+				if (srcPoint.X == destpoint.X){
 					diffx = 0;
 				}else{
-				 	diffx = (finalPoint.X - destpoint.X < 0) ?  1 : -1;   //気持ち長くしないと最後の線が短く見える
+				 	diffx = (srcPoint.X - destpoint.X < 0) ?  1 : -1;   //気持ち長くしないと最後の線が短く見える
 				}
 				float diffy;
-				if (finalPoint.Y == destpoint.Y){
+				if (srcPoint.Y == destpoint.Y){
 					diffy = 0;
 				}else{
-				 	diffy = (finalPoint.Y - destpoint.Y < 0) ?  1 : -1;   //気持ち長くしないと最後の線が短く見える
+				 	diffy = (srcPoint.Y - destpoint.Y < 0) ?  1 : -1;   //気持ち長くしないと最後の線が短く見える
 				}
 				pv[1].X = destpoint.X+diffx*1.0f;
 				pv[1].Y = destpoint.Y+diffy*1.0f;
@@ -100,7 +100,7 @@ namespace DXPresentation
 				return;
 			}
 			
-			if (IsEffectEnable(23) && point3Path != null && point3Path.GetPoints() != 0){
+			if (IsEffectEnable(23) && point3Path != null && point3Path.GetPointCount() != 0){
 				point3counter += point3counterDelta;
 				if (point3counter < 1){
 					System.Drawing.Color   color   = System.Drawing.Color.White;
@@ -800,14 +800,14 @@ namespace DXPresentation
 				ss.Text = GetText(currentPage+i,true);
 				Color c  = GetBgColor(currentPage+i);
 				Color c2 = Color.Black;
-				if (IsColorDiff(c,c2,40)){
+				if (IsColorNear(c,c2,40)){
 					c = Color.Gray;
 				}
 				ss.ForeColor = c2;
 				ss.BackColor = c;
 			}
 		}
-		private bool IsColorDiff(Color c1,Color c2,int diff)
+		private bool IsColorNear(Color c1,Color c2,int diff)
 		{
 			if (System.Math.Abs(c1.R - c2.R) < diff &&
 				System.Math.Abs(c1.G - c2.G) < diff &&

@@ -347,7 +347,7 @@ namespace DXPresentation
                 {
                     if (element.treeMode == CSlideElement.TREEMODE.NONE || element.treeMode == CSlideElement.TREEMODE.STARTTREE)
                     {
-                        nextWindow.Write(element, GetText2(i));
+                        nextWindow.Write(element, GetPreviewText(i));
                         return;
                     }
                 }
@@ -378,7 +378,7 @@ namespace DXPresentation
                 {
                     if (element.treeMode == CSlideElement.TREEMODE.NONE || element.treeMode == CSlideElement.TREEMODE.STARTTREE)
                     {
-                        theNextWord = GetText2(i);
+                        theNextWord = GetPreviewText(i);
                         return;
                     }
                 }
@@ -410,7 +410,7 @@ namespace DXPresentation
                 {
                     if (element.treeMode == CSlideElement.TREEMODE.NONE || element.treeMode == CSlideElement.TREEMODE.STARTTREE)
                     {
-                        WriteToSideShow(element, GetText2(i),  curElement);
+                        WriteToSideShow(element, GetPreviewText(i),  curElement);
                         return;
                     }
                 }
@@ -420,7 +420,7 @@ namespace DXPresentation
         /// <summary>
         /// 次スライド表示のテキスト整備 (ページ番号付き)
         /// </summary>
-        private string GetText2(int page)
+        private string GetPreviewText(int page)
         {
             String text = "";
             if (page < 0)
@@ -456,7 +456,7 @@ namespace DXPresentation
         /// <summary>
         /// スポットライトのテクスチャ
         /// </summary>
-        void LoadSpotLightexture()
+        void LoadSpotLightTexture()
         {
             String fname = System.IO.Path.Combine(exePath, "_effect_spotlight.png");
             try
@@ -1061,7 +1061,7 @@ namespace DXPresentation
                 {
                     Color backColor = element.bgcolor2;
                     Color foreColor = element.color;
-                    if (IsColorDiff(backColor, foreColor, 20))
+                    if (IsColorNear(backColor, foreColor, 20))
                     {
                         backColor = Color.Black;
                         foreColor = Color.White;

@@ -261,7 +261,7 @@ namespace DXPresentation
             bool bPanCamEffect = IsEffectEnable(11);
             //--------------------------
             // ちらつき(フラッシュ)
-            int attendancetimes = 1;//ループ回数
+            int loopTimes = 1;//ループ回数
             if (bTreeMode == true)
             {
                 for (int ff = 0; ff < TreeButtons.Count; ff++)
@@ -279,12 +279,12 @@ namespace DXPresentation
             {
                 if (flashCounter != 0)
                 {
-                    attendancetimes = 0;
+                    loopTimes = 0;
                     bDrawParticle = false;
                 }
                 else
                 {
-                    attendancetimes = 5;
+                    loopTimes = 5;
                 }
             }
             if (bDrawParticle == false) particleTimer = 0;
@@ -297,7 +297,7 @@ namespace DXPresentation
             bool bAbduction = IsEffectEnable(16);
             bool bRandomWords = IsEffectEnable(20);
             bool bNimotu = IsEffectEnable(26);
-            for (int ad = 0; ad < attendancetimes; ad++)
+            for (int ad = 0; ad < loopTimes; ad++)
             {
                 ActionCamera();
                 if (bFade == true || bDissolveEffect == true)
@@ -535,9 +535,9 @@ namespace DXPresentation
                 }
                 if (bSpotLight == true)
                 {
-                    float fSpeed1 = 0.5f;
-                    color = Color.FromArgb(color.A, (int)(color.R * fSpeed1),
-                        (int)(color.G * fSpeed1), (int)(color.B * fSpeed1));
+                    float fDim = 0.5f;
+                    color = Color.FromArgb(color.A, (int)(color.R * fDim),
+                        (int)(color.G * fDim), (int)(color.B * fDim));
                 }
                 pp = new System.Drawing.Point(0, 0);
 
@@ -560,8 +560,8 @@ namespace DXPresentation
                     case CSlideElement.BGMODE.NORMAL:
                         {
                             if (nWidth == 0 || nHeight == 0) { break; }
-                            double dWhite;
-                            dWhite = 1.0 * nWidth / nHeight;
+                            double dAspect;
+                            dAspect = 1.0 * nWidth / nHeight;
                             Rectangle rRc = new Rectangle(0, 0, 0, 0);
                             if (bgTextureInfo.Width >= nWidth && bgTextureInfo.Height >= nHeight)
                             {
@@ -572,26 +572,26 @@ namespace DXPresentation
                                 if (bgTextureInfo.Width >= nWidth && bgTextureInfo.Height < nHeight)
                                 {
                                     rRc.Height = bgTextureInfo.Height;
-                                    rRc.Width = (int)((double)rRc.Height * dWhite);
+                                    rRc.Width = (int)((double)rRc.Height * dAspect);
                                 }
                                 else
                                 {
                                     if (bgTextureInfo.Width < nWidth && bgTextureInfo.Height >= nHeight)
                                     {
                                         rRc.Width = bgTextureInfo.Width;
-                                        rRc.Height = (int)((double)rRc.Width / dWhite);
+                                        rRc.Height = (int)((double)rRc.Width / dAspect);
                                     }
                                     else
                                     {
                                         if ((nWidth - bgTextureInfo.Width > nHeight - bgTextureInfo.Height))
                                         {
                                             rRc.Width = bgTextureInfo.Width;
-                                            rRc.Height = (int)((double)rRc.Width / dWhite);
+                                            rRc.Height = (int)((double)rRc.Width / dAspect);
                                         }
                                         else
                                         {
                                             rRc.Height = bgTextureInfo.Height;
-                                            rRc.Width = (int)((double)rRc.Height * dWhite);
+                                            rRc.Width = (int)((double)rRc.Height * dAspect);
                                         }
                                     }
                                 }
@@ -1231,20 +1231,20 @@ namespace DXPresentation
                 // ヘッダ
                 if (nowSlide.headerText != "" && headerFont != null)
                 {
-                    int major = nowSlide.headerSize / 3;
+                    int margin = nowSlide.headerSize / 3;
                     Rectangle rect = new Rectangle(
-                        major,
-                        major,
-                        pictureBox.ClientRectangle.Width - major * 2,
-                        pictureBox.ClientRectangle.Height - major * 2);
+                        margin,
+                        margin,
+                        pictureBox.ClientRectangle.Width - margin * 2,
+                        pictureBox.ClientRectangle.Height - margin * 2);
                     DrawTextFormat fmt =
                         DrawTextFormat.None;
                     if (nowSlide.headerAlign == CSlideElement.ALIGN.ALIGN_BOTTOMCENTER ||
                         nowSlide.headerAlign == CSlideElement.ALIGN.ALIGN_BOTTOMLEFT ||
                         nowSlide.headerAlign == CSlideElement.ALIGN.ALIGN_BOTTOMRIGHT)
                     {
-                        rect.Y = pictureBox.ClientRectangle.Height - nowSlide.headerSize - major;
-                        rect.Height = (nowSlide.headerSize + major);
+                        rect.Y = pictureBox.ClientRectangle.Height - nowSlide.headerSize - margin;
+                        rect.Height = (nowSlide.headerSize + margin);
                     }
                     //影の位置
                     int shadowpos = 1;
@@ -1383,12 +1383,12 @@ namespace DXPresentation
             // マウスカーソル
             if (cursorTexture != null && bExporting == false)
             {
-                bool b1 = true;
+                bool bDrawCursor = true;
                 if (bSpotLight == true && bCloseUp == false)
                 {
-                    b1 = false;
+                    bDrawCursor = false;
                 }
-                if (b1 == true)
+                if (bDrawCursor == true)
                 {
                     if (cursorCounter > 0) cursorCounter--;
                     int cursorAlpha = (int)((255 + 255 + 255) * (float)cursorCounter / 300.0f) + 32;

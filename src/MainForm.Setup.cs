@@ -649,7 +649,7 @@ namespace DXPresentation {
 			device.SamplerState[0].MagFilter = TextureFilter.Linear;
 			device.SamplerState[0].MinFilter = TextureFilter.Linear;
 			this.LoadParticleTexture();
-			this.LoadSpotLightexture();
+			this.LoadSpotLightTexture();
 			this.LoadCursorTexture();
 
 			if (fontTexture != null) fontTexture.Dispose();

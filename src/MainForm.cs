@@ -437,7 +437,7 @@ namespace DXPresentation {
 				e.col = c;
 				Points.Add(e);
 			}
-			public int GetPoints() {
+			public int GetPointCount() {
 				return Points.Count;
 			}
 			public Vector3 GetPoint(
@@ -590,7 +590,7 @@ namespace DXPresentation {
 			timer_Rendering.Stop();
 			this.bExporting = true;
 			CSlideElement se = null;
-			bool pillar = this.TopMost;
+			bool wasTopMost = this.TopMost;
 			this.TopMost = true;
 			int fileCounter = 1;
 			for (int i = 0; i < slide.GetMaxPage(); i++) {
@@ -646,7 +646,7 @@ namespace DXPresentation {
 			}
 			this.bExporting = false;
 			SetTitleBar();
-			this.TopMost = pillar;
+			this.TopMost = wasTopMost;
 			timer_Rendering.Start();
 			return true;
 		}
@@ -877,26 +877,26 @@ namespace DXPresentation {
 				setCountDown(false);
 				return;
 			}
-			string fpsString;
+			string remainText;
 			int mmm;
 			if (t.Minutes >= 1) {
 				mmm = t.Milliseconds / 100;
-				fpsString = t.Minutes.ToString()
+				remainText = t.Minutes.ToString()
 					+ ":" + t.Seconds.ToString("D2")
 					+ "." + mmm.ToString();
 			} else if (t.Seconds >= 10) {
 				int mm;
 				mm = t.Milliseconds / 10;
-				fpsString = t.Seconds.ToString()
+				remainText = t.Seconds.ToString()
 					+ "." + mm.ToString("D2");
 			} else {
-				fpsString = t.Seconds.ToString()
+				remainText = t.Seconds.ToString()
 					+ "." + t.Milliseconds.ToString("D3");
 			}
 			device.Clear(ClearFlags.Target | ClearFlags.ZBuffer,
 				System.Drawing.Color.Black, 1.0f, 0);
 			device.BeginScene();
-			CountDownFont.DrawText(null, fpsString,
+			CountDownFont.DrawText(null, remainText,
 				pictureBox.ClientRectangle, DrawTextFormat.Center | DrawTextFormat.VerticalCenter | DrawTextFormat.SingleLine,
 				System.Drawing.Color.White);
 			device.EndScene();
@@ -956,10 +956,10 @@ namespace DXPresentation {
 				return;
 			}
 
-			bool isMenuStripIsVisible = this.menuStrip1.Visible;
+			bool menuStripWasVisible = this.menuStrip1.Visible;
 			menuStrip1.Visible = false;
 			DoExport(this.exportFolderBrowserDialog.SelectedPath);
-			menuStrip1.Visible = isMenuStripIsVisible;
+			menuStrip1.Visible = menuStripWasVisible;
 			theContainer.PerformLayout();
 		}
 
