@@ -1079,13 +1079,13 @@ namespace DXPresentation
 		private int hex2dec(char h) 
 		{
 			if ( h >= '0' && h <= '9') {
-				return (int)(h - '0');
+				return h - '0';
 			}
 			else if ( h >= 'A' && h <= 'F') {
-				return (int)(h - 'A' + 10);
+				return h - 'A' + 10;
 			}
 			else if ( h >= 'a' && h <= 'f') {
-				return (int)(h - 'a' + 10);
+				return h - 'a' + 10;
 			}
 			return 0;
 		} // end of method

@@ -74,7 +74,7 @@ namespace DXPresentation
 					    }
 					    else
 						if ( s == "PRRight" ) {
-						    spotLightToolStripMenuItem_Click( (object)null, null );
+						    spotLightToolStripMenuItem_Click( null, null );
 						    ClearGraf();
 						}
 	    }
@@ -82,7 +82,7 @@ namespace DXPresentation
 		if ( IsTreeRendering() ) {
 		    if ( s == "Left" || s == "Back" || s == "PageUp" ) {
 			// escape the tree
-			CSlideElement se = (CSlideElement)null;
+			CSlideElement se = null;
 			slide.GetSlideElement( currentPage, ref se );
 
 			if ( se.treeDepth == 0 ) {
@@ -100,7 +100,7 @@ namespace DXPresentation
 			    if ( s == "Right" || s == "Space" || s == "Next" ||
 				 s == "Right, Shift" || s == "Right, Control" ) {
 
-				CSlideElement se = (CSlideElement)null;
+				CSlideElement se = null;
 				slide.GetSlideElement( currentPage, ref se );
 
 				if ( se.treeDepth == 0 ) {
@@ -160,7 +160,7 @@ namespace DXPresentation
 			if ( newpage >= slide.GetMaxPage() )
 			    newpage = slide.GetMaxPage() - 1;
 
-			CSlideElement se = (CSlideElement)null;
+			CSlideElement se = null;
 			slide.GetSlideElement( newpage, ref se );
 			
 			if ( se.treeMode == CSlideElement.TREEMODE.NONE ) {
@@ -174,7 +174,7 @@ namespace DXPresentation
 				EscapeTreeTopRoot();
 			    }
 			    else {
-				CSlideElement tse = (CSlideElement)null;
+				CSlideElement tse = null;
 				slide.GetSlideElement( newpage, ref tse );
 				
 				if ( se.treeMode == CSlideElement.TREEMODE.STARTTREE ) {
@@ -250,10 +250,10 @@ namespace DXPresentation
 
 	private void DoSwitchDisplayIndex()
 	{
-	    if ( slide == (CSlide)null )
+	    if ( slide == null )
 		return;
 
-	    CSlideElement se = (CSlideElement)null;
+	    CSlideElement se = null;
 	    slide.GetSlideElement( currentPage, ref se );
 
 	    if ( se.type == CSlideElement.TYPE.TYPE_VIDEO )
@@ -320,10 +320,10 @@ namespace DXPresentation
 
 	private void RenderTheIndex( CSlideElement se )
 	{
-	    if ( slide == (CSlide)null )
+	    if ( slide == null )
 		return;
 
-	    if ( indexFont == (Microsoft.DirectX.Direct3D.Font)null )
+	    if ( indexFont == null )
 		return;
 
 	    if ( TheIndexTextList == null )
@@ -331,7 +331,7 @@ namespace DXPresentation
 	    if ( TheIndexTextList.Count == 0 )
 		return;
 
-	    device.SetTexture( 0, (BaseTexture)null );
+	    device.SetTexture( 0, null );
 	    device.RenderState.AlphaBlendEnable = true;
 	    device.RenderState.SourceBlend = Blend.SourceAlpha;
 	    device.RenderState.DestinationBlend = Blend.InvSourceAlpha;
@@ -362,7 +362,7 @@ namespace DXPresentation
 
 		if ( ie.waitCounter == 0 ) {
 		    System.Drawing.Color tcolor;
-		    tcolor = (System.Drawing.Color)new System.Drawing.Color();
+		    tcolor = new System.Drawing.Color();
 
 		    if ( i == indexFontLine ) {
 			indexBlinkFact = indexBlinkFact + 0.05d;
@@ -382,7 +382,7 @@ namespace DXPresentation
 						      indexFontWidth,
 						      indexFontHeight );
 	    
-		    indexFont.DrawText( (Sprite)null, ie.indexText,
+		    indexFont.DrawText( null, ie.indexText,
 					rect,
 					DrawTextFormat.SingleLine, tcolor );
 		}
@@ -420,7 +420,7 @@ namespace DXPresentation
 
 	private void DoSetTheIndex( bool bReset )
 	{
-	    if ( slide == (CSlide)null )
+	    if ( slide == null )
 		return;
 
 	    if ( TheIndexTextList == null )
@@ -456,11 +456,11 @@ namespace DXPresentation
 		indexFontHeight = 96;
 	    }
 
-	    if ( indexFont != (Microsoft.DirectX.Direct3D.Font)null ) {
+	    if ( indexFont != null ) {
 		indexFont.Dispose();;
 	    }
 
-	    CSlideElement se = (CSlideElement)null;
+	    CSlideElement se = null;
 	    
 	    slide.GetSlideElement( currentPage, ref se );
 
@@ -494,7 +494,7 @@ namespace DXPresentation
 
 		System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
 
-		indexFont.DrawText( (Sprite)null, ie.indexText, ref rect, DrawTextFormat.CalculateRect, System.Drawing.Color.White );
+		indexFont.DrawText( null, ie.indexText, ref rect, DrawTextFormat.CalculateRect, System.Drawing.Color.White );
 		if ( maxWidth < rect.Width )
 		    maxWidth = rect.Width;
 		
@@ -578,7 +578,7 @@ namespace DXPresentation
 	    j = currentPage;
 
 	    while ( j < slide.GetMaxPage() ) {
-		CSlideElement se = (CSlideElement)null;
+		CSlideElement se = null;
 		slide.GetSlideElement( j, ref se );
 
 		if ( se.treeMode == CSlideElement.TREEMODE.NONE )
@@ -595,7 +595,7 @@ namespace DXPresentation
 	    j = currentPage;
 
 	    while ( j >= 0 ) {
-		CSlideElement se = (CSlideElement)null;
+		CSlideElement se = null;
 		slide.GetSlideElement( j, ref se );
 
 		if ( se.treeMode == CSlideElement.TREEMODE.NONE )
@@ -612,7 +612,7 @@ namespace DXPresentation
 	// return to the parent page
 	private void EscapeTreeRoot()
 	{
-	    CSlideElement se = (CSlideElement)null;
+	    CSlideElement se = null;
 	    if ( slide.GetSlideElement( currentPage, ref se ) ) {
 		SetPage( se.parentIndex );
 	    }
@@ -624,7 +624,7 @@ namespace DXPresentation
 	    j = currentPage;
 
 	    while ( j >= 0 ) {
-		CSlideElement se = (CSlideElement)null;
+		CSlideElement se = null;
 		slide.GetSlideElement( j, ref se );
 
 		if ( se.treeMode == CSlideElement.TREEMODE.STARTTREE )
@@ -757,7 +757,7 @@ namespace DXPresentation
 		    bMouseMove = false;
 		    oldPenPoint = e.Location;
 
-		    CSlideElement se = (CSlideElement)null ;
+		    CSlideElement se = null ;
 		    if ( slide.GetSlideElement( currentPage, ref se ) == true ) {
 			if ( se.graf.Count > 0 ) {
 			    System.Drawing.Point invp = new System.Drawing.Point( -1, -1 );
@@ -772,7 +772,7 @@ namespace DXPresentation
 
 		case 1: // Right
 		    if ( IsTreeRendering() ) {
-			CSlideElement ser = (CSlideElement)null;
+			CSlideElement ser = null;
 			slide.GetSlideElement( currentPage, ref ser );
 
 			if ( ser.treeDepth == 0 ) {
@@ -793,7 +793,7 @@ namespace DXPresentation
 		    break;
 
 		case 2: // Left + Right
-		    CSlideElement sed = (CSlideElement)null;
+		    CSlideElement sed = null;
 		    if ( slide.GetSlideElement( currentPage, ref sed ) ) {
 			if ( sed.graf.Count >= 2 ) {
 			    sed.graf.Clear();
@@ -801,10 +801,10 @@ namespace DXPresentation
 			else
 			    if ( sed.graf.Count == 1 ) {
 				sed.graf.Clear();
-				spotLightToolStripMenuItem_Click( (object)null, null );
+				spotLightToolStripMenuItem_Click( null, null );
 			    }
 		        	else {
-				    spotLightToolStripMenuItem_Click( (object)null, null );
+				    spotLightToolStripMenuItem_Click( null, null );
 				}
 		    }
 		    break;
@@ -813,10 +813,10 @@ namespace DXPresentation
 
 	private void ClearGraf()
 	{
-	    if ( slide == (CSlide)null )
+	    if ( slide == null )
 		return;
 
-	    CSlideElement se = (CSlideElement)null ;
+	    CSlideElement se = null ;
 	    if ( slide.GetSlideElement( currentPage, ref se ) == true ) {
 		if ( se.graf.Count != 0 ) {
 		    se.graf.Clear();
@@ -837,7 +837,7 @@ namespace DXPresentation
 			    }
 			    else if ( IsTreeRendering() ) {
 				// The next page should be escaped this tree
-				CSlideElement se = (CSlideElement)null;
+				CSlideElement se = null;
 				slide.GetSlideElement( currentPage, ref se );
 
 				if ( se.treeDepth == 0 ) {
@@ -853,7 +853,7 @@ namespace DXPresentation
 				    newPage = slide.GetMaxPage() - 1;
 				}
 
-				CSlideElement se = (CSlideElement)null;
+				CSlideElement se = null;
 				slide.GetSlideElement( newPage, ref se );
 
 				if ( se.treeMode == CSlideElement.TREEMODE.NONE ) {
@@ -869,7 +869,7 @@ namespace DXPresentation
 			}
 			else {
 			    // mouse has moved
-			    CSlideElement se = (CSlideElement)null ;
+			    CSlideElement se = null ;
 			    if ( slide.GetSlideElement( currentPage, ref se ) == true ) {
 				se.graf.Add( e.Location );
 			    }
@@ -899,7 +899,7 @@ namespace DXPresentation
 			( ( e.Location.Y - oldPenPoint.Y ) );
 		    int distance = distx + disty;
 
-		    CSlideElement se = (CSlideElement)null ;
+		    CSlideElement se = null ;
 		    if ( slide.GetSlideElement( currentPage, ref se ) == true ) {
 			if ( distance >= se.penSize ) {
 			    se.graf.Add( e.Location );
@@ -1101,7 +1101,7 @@ namespace DXPresentation
 
 	private void DriveParticle()
 	{
-	    Particle p = (Particle)null;
+	    Particle p = null;
 	    int i;
 
 	    for ( i = 0 ; i < particles.Count ; i++ ) {

@@ -181,8 +181,8 @@ namespace DXPresentation
             {
                 int width = pictureBox.ClientSize.Width;
                 float aspectRatio = (float)width / (float)pictureBox.ClientSize.Height;
-                lensPosTgt.X = (float)(leftX + rightX) / 2;
-                lensPosTgt.Y = (float)(topY + bottomY) / 2;
+                lensPosTgt.X = (leftX + rightX) / 2;
+                lensPosTgt.Y = (topY + bottomY) / 2;
 
                 float widthFactor = Math.Abs(rightX - leftX) / aspectRatio;
                 float heightFactor = Math.Abs(bottomY - topY);
@@ -196,8 +196,8 @@ namespace DXPresentation
 
                 lensPosTgt.Z = -maxFactor * 1.6f + currentSE.cameraOz;
 
-                lookatPosTgt.X = (float)(leftX + rightX) / 2;
-                lookatPosTgt.Y = (float)(topY + bottomY) / 2;
+                lookatPosTgt.X = (leftX + rightX) / 2;
+                lookatPosTgt.Y = (topY + bottomY) / 2;
                 lookatPosTgt.Z = 0f;
                 finalLensPosTgt = lensPosTgt;
                 finalLookatPosTgt = lookatPosTgt;
@@ -536,7 +536,7 @@ namespace DXPresentation
                             particlePrecount += 0.02;
                         }
                     }
-                    ((Mesh)mesh).UnlockVertexBuffer();
+                    mesh.UnlockVertexBuffer();
                 }
             }
             point3Path.Clear();
@@ -584,7 +584,7 @@ namespace DXPresentation
                             }
                         }
                     }
-                    ((Mesh)mesh).UnlockVertexBuffer();
+                    mesh.UnlockVertexBuffer();
                 }
                 point3counterDelta = 10d / point3Path.GetPointCount();
             }

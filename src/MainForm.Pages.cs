@@ -249,7 +249,7 @@ namespace DXPresentation
 			float h = 0.4f;
 			cylinderMesh = Mesh.Cylinder(device,0.5f,0.5f,h,100,20);
 			cylinderMesh.ComputeNormals();
-			Mesh newMesh = (Mesh)cylinderMesh.Clone(cylinderMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
+			Mesh newMesh = cylinderMesh.Clone(cylinderMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
 			Mesh mesh = newMesh;
 			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])mesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
 			for(int i=0;i<data.Length;i++){
@@ -278,7 +278,7 @@ namespace DXPresentation
 			float r = 1;
 			sphereMesh = Mesh.Sphere(device,r,50,40);
 			sphereMesh.ComputeNormals();
-			Mesh newMesh = (Mesh)sphereMesh.Clone(sphereMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
+			Mesh newMesh = sphereMesh.Clone(sphereMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
 			Mesh mesh = newMesh;
 			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])mesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
 			for(int i=0;i<data.Length;i++){

@@ -1360,7 +1360,7 @@ namespace DXPresentation
             {
                 device.RenderState.ZBufferEnable = true;
                 pp = nowCursorPos;
-                double dSpotSize = spotLightSize * (this.ClientSize.Width / (double)750.0f);
+                double dSpotSize = spotLightSize * (this.ClientSize.Width / 750.0);
                 int mouseXSize = spotLightTextureInfo.Width;//Width;
                 int mouseYSize = spotLightTextureInfo.Height;//Height;
                 pp.X = (int)(pp.X / dSpotSize - mouseXSize / 2);

@@ -118,11 +118,11 @@ namespace DXPresentation {
 
 		//for rendering
         Point3Path point3Path = new Point3Path();
-        Vector3 lensPos = new Vector3(0f, 0f, (float)-10.0);
+        Vector3 lensPos = new Vector3(0f, 0f, -10.0f);
         Vector3 lookatPos = new Vector3(0f, 0f, 0f);
-        Vector3 lensPosTgt = new Vector3(0f, 0f, (float)-5.0);
+        Vector3 lensPosTgt = new Vector3(0f, 0f, -5.0f);
         Vector3 lookatPosTgt = new Vector3(0f, 0f, 0f);
-        Vector3 finalLensPosTgt = new Vector3(0f, 0f, (float)-5.0);
+        Vector3 finalLensPosTgt = new Vector3(0f, 0f, -5.0f);
         Vector3 finalLookatPosTgt = new Vector3(0f, 0f, 0f);
 		Vector3 upVector = new Vector3(0.0f, 1.0f, 0.0f);
 

@@ -169,7 +169,7 @@ namespace DXPresentation {
 			public int appearCounter;
 			public FMesh deepCopy(Microsoft.DirectX.Direct3D.Device device_in) {
 				FMesh ret = new FMesh();
-				ret.mesh = (Mesh)mesh.Clone(mesh.Options.Value, mesh.VertexFormat, device_in);
+				ret.mesh = mesh.Clone(mesh.Options.Value, mesh.VertexFormat, device_in);
 				ret.width = width;
 				ret.height = height;
 				ret.incx = incx;
@@ -455,7 +455,7 @@ namespace DXPresentation {
 				if (p >= Points.Count - 1) {
 					return ((Ele)Points[Points.Count - 1]).pos;
 				}
-				double borderVal = (double)tVal - p;
+				double borderVal = tVal - p;
 				Vector3 v1;
 				Vector3 v2;
 				v1 = ((Ele)Points[p]).pos;
