@@ -27,14 +27,12 @@ namespace DXPresentation
                 vz = z - s.z;
             }
 
-            SplineElement s1 = new SplineElement(x, y, z, vx, vy, vz);
-            Splines.Add(s1);
+            Splines.Add(new SplineElement(x, y, z, vx, vy, vz));
         }
 
         public void Add(float x, float y, float z, float vx, float vy, float vz)
         {
-            SplineElement s = new SplineElement(x, y, z, vx, vy, vz);
-            Splines.Add(s);
+            Splines.Add(new SplineElement(x, y, z, vx, vy, vz));
         }
 
         // t は　0〜１で計算

@@ -29,7 +29,6 @@ namespace DXPresentation
 
             bool bCamMouseRotate = IsEffectEnable(0);
             bool bScanVertical = IsEffectEnable(11);
-            bool bScanHorizontal = IsEffectEnable(12);
             bool isRoulette = IsEffectEnable(4);
             bool isBirdSpline = (IsEffectEnable(17) || IsEffectEnable(19)) && CamSpline.IsOK();
 
@@ -316,8 +315,7 @@ namespace DXPresentation
             {
                 p0.Z = p1.Z;
             }
-            Vector3 vec = new Vector3();
-            vec = p1 - p0;
+            Vector3 vec = p1 - p0;
             float len = vec.Length();
             if (len < mag * 0.5f)
             {
@@ -491,13 +489,11 @@ namespace DXPresentation
 
         public System.Drawing.Color LerpColor(System.Drawing.Color c1, System.Drawing.Color c2, float val)
         {
-            System.Drawing.Color c = new System.Drawing.Color();
             int R = (int)(c1.R + ((c2.R - c1.R) * val));
             int G = (int)(c1.G + ((c2.G - c1.G) * val));
             int B = (int)(c1.B + ((c2.B - c1.B) * val));
 
-            c = System.Drawing.Color.FromArgb(R, G, B);
-            return c;
+            return System.Drawing.Color.FromArgb(R, G, B);
         }
 
         public bool IsTreeRendering()
@@ -581,8 +577,7 @@ namespace DXPresentation
                                                         Pool.Managed);
             CustomVertex.PositionColored[] backLightVertices = new CustomVertex.PositionColored[nVertices];
 
-            Color c = Color.FromArgb((int)(alpha * 60), 255, 255, 255);
-            int colori = c.ToArgb();
+            int colori = Color.FromArgb((int)(alpha * 60), 255, 255, 255).ToArgb();
             int trans0i = Color.FromArgb(0, 255, 255, 255).ToArgb();
 
             Matrix mat2 = mat;

@@ -174,9 +174,6 @@ namespace DXPresentation
 				EscapeTreeTopRoot();
 			    }
 			    else {
-				CSlideElement tse = null;
-				slide.GetSlideElement( newpage, ref tse );
-				
 				if ( se.treeMode == CSlideElement.TREEMODE.STARTTREE ) {
 				    SetPageWithDir( newpage, dironly );
 				}
@@ -520,9 +517,7 @@ namespace DXPresentation
 	    int p = currentPage;
 	    if ( System.IO.File.Exists( lastOpenedFileName ) ) {
 		lastOpenedFileModified = System.IO.File.GetLastWriteTime( lastOpenedFileName );
-		string fpath = System.IO.Path.GetDirectoryName( lastOpenedFileName );
-
-		System.IO.Directory.SetCurrentDirectory( fpath );
+		System.IO.Directory.SetCurrentDirectory( System.IO.Path.GetDirectoryName( lastOpenedFileName ) );
 
 		slide.DoLoad( ref lastOpenedFileName, TheIndexTextList );
 		InitSlideStat();
@@ -645,9 +640,7 @@ namespace DXPresentation
 	    Microsoft.DirectX.Vector3 newv = v1 - v0;
 	    Microsoft.DirectX.Vector3 newnv = Vector3.Normalize( newv );
 	    float s = -v0.Z/newnv.Z;
-	    Microsoft.DirectX.Vector3 inters = v0 + newnv*s;
-
-	    return inters;
+	    return v0 + newnv*s;
 	}
 
 	private void DoCloseUp()
@@ -704,8 +697,6 @@ namespace DXPresentation
 		setCountDown( false );
 		return;
 	    }
-
-	    MouseButtons btn = e.Button;
 
 	    int actidx;
 
@@ -826,8 +817,7 @@ namespace DXPresentation
 
 	void pictureBox_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 	{
-	    MouseButtons btn = e.Button;
-	    switch ( btn ) {
+	    switch ( e.Button ) {
 		case MouseButtons.Left:
 		    if ( MouseMode == MouseModes.PAINT ) {
 			if ( bMouseMove == false ) {
@@ -891,8 +881,6 @@ namespace DXPresentation
 		case MouseModes.PAINT:
 		    bMouseMove = true;
 	        
-		    System.Drawing.Point ptmp = e.Location;
-
 		    int distx = ( ( e.Location.X - oldPenPoint.X ) ) *
 			( ( e.Location.X - oldPenPoint.X ) );
 		    int disty = ( ( e.Location.Y - oldPenPoint.Y ) ) *
@@ -931,8 +919,7 @@ namespace DXPresentation
 	    
 	    DoSwitchFullScreen();
 
-	    int p = currentPage;
-	    SetPage( p );
+	    SetPage( currentPage );
 	}
 
 	private void DoSwitchFullScreen()

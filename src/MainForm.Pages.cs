@@ -146,7 +146,6 @@ namespace DXPresentation
 		}
 		int IsMontaPick(int x,int y)
 		{
-			Matrix matView   = new Matrix();
 			for(int i=0;i<meshes.Count;i++){
 				FMesh sm = (FMesh)meshes[i];
 				if (sm.montaIndex != -1){
@@ -164,15 +163,11 @@ namespace DXPresentation
 		}
 		int IsTreeButtonPick(int x,int y)
 		{
-			Matrix matView   = new Matrix();
 			for(int i=0;i<TreeButtons.Count;i++){
 				TreeButton tb = (TreeButton)TreeButtons[i];
 				if (tb.childNumber != 0 && tb.alpha != 0){
-					Matrix rotateQ   = new Matrix();
-
-					rotateQ          = Matrix.RotationX(tb.rot.X) * Matrix.RotationY(tb.rot.Y) * Matrix.RotationZ(tb.rot.Z);
-					Matrix matWorld  = new Matrix();
-					matWorld = 
+					Matrix rotateQ   = Matrix.RotationX(tb.rot.X) * Matrix.RotationY(tb.rot.Y) * Matrix.RotationZ(tb.rot.Z);
+					Matrix matWorld = 
 							Matrix.Scaling(tb.scale,tb.scale,tb.scale) * 
 							Matrix.Scaling(tb.maxx - tb.minx,lineSpacing * (tb.maxy - tb.miny),0.2f) * Matrix.Translation(0,-0.1f,0.1f) *
 							rotateQ * Matrix.Translation((tb.maxx + tb.minx)/2,tb.miny,0) * Matrix.Translation(tb.pos); 
@@ -250,8 +245,7 @@ namespace DXPresentation
 			cylinderMesh = Mesh.Cylinder(device,0.5f,0.5f,h,100,20);
 			cylinderMesh.ComputeNormals();
 			Mesh newMesh = cylinderMesh.Clone(cylinderMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
-			Mesh mesh = newMesh;
-			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])mesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
+			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])newMesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
 			for(int i=0;i<data.Length;i++){
 				double f = System.Math.Atan2(data[i].X,data[i].Y);
 				if (f < 0){
@@ -279,8 +273,7 @@ namespace DXPresentation
 			sphereMesh = Mesh.Sphere(device,r,50,40);
 			sphereMesh.ComputeNormals();
 			Mesh newMesh = sphereMesh.Clone(sphereMesh.Options.Value,VertexFormats.PositionNormal |VertexFormats.Texture1,device);
-			Mesh mesh = newMesh;
-			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])mesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
+			CustomVertex.PositionNormalTextured[] data = (CustomVertex.PositionNormalTextured[])newMesh.LockVertexBuffer(typeof(CustomVertex.PositionNormalTextured),LockFlags.None,newMesh.NumberVertices);
 			for(int i=0;i<data.Length;i++){
 				double f = System.Math.Atan2(data[i].X,data[i].Y);
 				if (f < 0){
@@ -383,8 +376,7 @@ namespace DXPresentation
 				if (m == -1){
 					break;
 				}
-				string t = s.Remove(n,m-n);
-				s = t;
+				s = s.Remove(n,m-n);
 			}
 			
 			if (bCut && s.Length > 48){

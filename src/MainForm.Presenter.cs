@@ -262,8 +262,7 @@ namespace DXPresentation
                     if (slide != null)
                     {
                         timeKeeper.SetSlidesNumber(slide.GetMaxPage());
-                        int mi = slide.GetTimekeeperMinutes();
-                        timeKeeper.SetMinutes(mi);
+                        timeKeeper.SetMinutes(slide.GetTimekeeperMinutes());
                     }
                 }
                 timeKeeper.Show();
@@ -447,8 +446,7 @@ namespace DXPresentation
                 int jj = text.IndexOf(" ", ii);
                 if (jj == -1)
                     break;
-                string t1 = text.Remove(ii, jj - ii + 1);
-                text = t1;
+                text = text.Remove(ii, jj - ii + 1);
             }
             return text;
         }
@@ -1014,8 +1012,7 @@ namespace DXPresentation
         private void expressBar_toolStripButtonAdd_Click(object sender, System.EventArgs e)
         {
             string text = expressBar_toolStripTextBox.Text;
-            string[] separator = new string[] { "\\r" };
-            string[] lines = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = text.Split(new string[] { "\\r" }, StringSplitOptions.RemoveEmptyEntries);
             int startPage = currentPage;
             int page = currentPage;
             int count = 0;
@@ -1173,8 +1170,7 @@ namespace DXPresentation
         {
             if (e.MaximumProgress == 0)
                 return;
-            double d = 100.0 * e.CurrentProgress / e.MaximumProgress;
-            int i = (int)d;
+            int i = (int)(100.0 * e.CurrentProgress / e.MaximumProgress);
             if (i == 100)
                 webToolStripLabelProgress.Text = "完了";
             else

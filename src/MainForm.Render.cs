@@ -459,10 +459,8 @@ namespace DXPresentation
             meshRotVal += meshRotSpeed;
             //--------------------------
             SetCameraMatrix();
-            Vector3 lookatPosTgt2 = new Vector3();
-            Vector3 lensPosTgt2 = new Vector3();
-            lookatPosTgt2 = finalLookatPosTgt;
-            lensPosTgt2 = finalLensPosTgt;
+            Vector3 lookatPosTgt2 = finalLookatPosTgt;
+            Vector3 lensPosTgt2 = finalLensPosTgt;
             //--------------------------
             device.BeginScene();
             //--------------------------
@@ -660,8 +658,7 @@ namespace DXPresentation
                             {
                                 break;
                             }
-                            Color col = Color.FromArgb(128, color);
-                            mtrl.Diffuse = col;
+                            mtrl.Diffuse = Color.FromArgb(128, color);
                             device.Material = mtrl;
                             device.SetTransform(TransformType.World,
                                 Microsoft.DirectX.Matrix.RotationX(theScrollTheta * 4.0f) *
@@ -927,10 +924,8 @@ namespace DXPresentation
                         if (mesh.montaEnable == false)
                         {
 
-                            int kou;
-                            kou = mesh.mojiAlpha;
                             mtrl.Diffuse = Color.FromArgb(
-                                kou,
+                                mesh.mojiAlpha,
                                 (int)mesh.col.R, (int)mesh.col.G, (int)mesh.col.B);
                             mtrl.Ambient = mtrl.Diffuse;
                             if (bShadowEffect == true && mesh.z < 0.1f) //ワンポイントスポットライト
@@ -1276,15 +1271,12 @@ namespace DXPresentation
                         // ブリンク
                         textAlpha = (int)(255 * Math.Abs(Math.Cos(Math.PI * 2.0 * headerCounter / headerCounterMax)));
                     }
-                    Color kageColor = new Color();
-                    kageColor = Color.FromArgb(textAlpha, 0, 0, 0);
+                    Color kageColor = Color.FromArgb(textAlpha, 0, 0, 0);
                     //影を描く
                     headerFont.DrawText(null, nowSlide.headerText, rect2,
                         fmt, kageColor);
-                    Color col2 = new Color();
-                    col2 = Color.FromArgb(textAlpha, nowSlide.headerColor);
                     headerFont.DrawText(null, nowSlide.headerText, rect,
-                        fmt, col2);
+                        fmt, Color.FromArgb(textAlpha, nowSlide.headerColor));
                 }
                 //--------------------------
                 // ヘッダ(残り時間)

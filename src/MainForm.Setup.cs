@@ -21,10 +21,7 @@ namespace DXPresentation {
 
 		//object for random motion
 		float GetRand(float min, float max) {
-			float randValue;
-			randValue = (float) rand.NextDouble();
-
-			return ((max - min) * randValue + min);
+			return (max - min) * (float) rand.NextDouble() + min;
 		}
 
 		//ini edit

@@ -65,7 +65,7 @@ namespace DXPresentation
             {
                 float posX = p * this.thePageWidth;
                 this.nowPicturePos = Matrix.Translation(posX, 0, 0);
-                float cw, ch, nw, nh;
+                float cw, ch, nw;
                 Size sz = this.pictureBox.ClientSize;
                 cw = (float)sz.Width / (float) this.pictureBox.ClientSize.Height;
                 ch = 1;
@@ -388,7 +388,7 @@ namespace DXPresentation
             {
                 float posX = page * this.thePageWidth;
                 this.nowPicturePos = Matrix.Translation(posX, 0, 0);
-                float cw, ch, nw, nh;
+                float cw, ch, nw;
                 Size sz = this.pictureBox.ClientSize;
                 cw = (float)sz.Width / (float) this.pictureBox.ClientSize.Height;
                 ch = 1;
@@ -940,11 +940,9 @@ namespace DXPresentation
             }
             {
                 float reductScaleX = 0;
-                float reductScaleY = 0;
 
                 Size sz = this.pictureBox.ClientSize;
                 reductScaleX = (float)sz.Width / (float) this.pictureBox.ClientSize.Height;
-                reductScaleY = 0;
 
                 float thisPicturePosY;
                 float thisPicturePosZ;

@@ -796,9 +796,7 @@ namespace DXPresentation {
 			Font headerFont = new System.Drawing.Font("Meiryo", 9.0f);
 
 			if (se_current.note == "") {
-				int tempCurrentPage = currentPage;
-				int tempMaxPage = slide.GetMaxPage();
-				string pageString = "" + tempCurrentPage + "/" + tempMaxPage;
+				string pageString = "" + currentPage + "/" + slide.GetMaxPage();
 				if (this.timeKeeper != null) {
 					if (timeKeeper.isStarted()) {
 						int TotalRemainSeconds;

@@ -103,8 +103,7 @@ namespace DXPresentation
 			    if( readName != name ) continue;
 			
 			    // return the value
-			    string val = s.Substring( indx + 1 ).Trim();
-			    return val;
+			    return s.Substring( indx + 1 ).Trim();
 		    } 
 	    }
 
