@@ -252,7 +252,7 @@ namespace DXPresentation
                                 e.isTimeKeeperStart = true;
                             }
                             else if ( commandWord == ".pagewidth" ) {
-								e.pageWidth = Single.Parse(word1) - 0.0f;
+								e.pageWidth = Single.Parse(word1);
 							}
 							else if ( commandWord == ".textalign" ) {
 								if ( word1 == "center" )
@@ -266,7 +266,7 @@ namespace DXPresentation
 							// 基本のテキストサイズ
 							//-----------------------------------------------------------------------------
 							else if ( commandWord == ".textheight" ) {
-								e.textHeight = Single.Parse(word1) - 0.0f;
+								e.textHeight = Single.Parse(word1);
 							}
 							else if (commandWord == ".begintree") {
 								e.treeMode = CSlideElement.TREEMODE.STARTTREE;
@@ -360,7 +360,7 @@ namespace DXPresentation
 							}
 							else if ( commandWord == ".navigationbar")
 							{
-								bIsExistHideNavigationBar = (onoroff(word1) == true?0:1) != 0;
+								bIsExistHideNavigationBar = !onoroff(word1);
 							}
 							else if ( commandWord == ".goto" ) {
 								e.text = restWords.ToUpper(); 

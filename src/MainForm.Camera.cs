@@ -29,7 +29,7 @@ namespace DXPresentation
 
             bool bCamMouseRotate = IsEffectEnable(0);
             bool bScanVertical = IsEffectEnable(11);
-            bool isRoulette = IsEffectEnable(4);
+            bool isRoulette = IsEffectEnable((int)CSlideElement.E2_EFFECT.E_RANDOMIZE_CAM);
             bool isBirdSpline = (IsEffectEnable(17) || IsEffectEnable(19)) && CamSpline.IsOK();
 
             float transition_x = 0.1f;

@@ -385,7 +385,7 @@ namespace DXPresentation
                 }
 
                 fm.mesh = mesh;
-                fm.moji = str.Clone() as string;
+                fm.moji = str;
                 fm.width = result[0].BlackBoxX;
                 fm.height = result[0].BlackBoxY;
                 fm.incx = result[0].CellIncX;
@@ -416,7 +416,7 @@ namespace DXPresentation
                     fm.ry = -1.570796f;
                     my0 += dy0;
                 }
-                if ((se.effect & 128) != 0) {
+                if ((se.effect & (int)CSlideElement.E2_EFFECT.E_LEFT_POSITON) != 0) {
                     fm.z = lensPos.Z - 10;
                 }
                 if ((se.effect & 33554432) != 0) {

@@ -23,7 +23,7 @@ namespace DXPresentation
 			if (device.CheckCooperativeLevel( out result ) == false){
 				if (result == -2005530519){
 					InitSlideStat();
-					device.Reset(new Microsoft.DirectX.Direct3D.PresentParameters[] { presentParameters });
+					device.Reset(presentParameters);
 				}else
 				if (result == -2005530520){
 					System.Threading.Thread.Sleep(100);
@@ -190,7 +190,7 @@ namespace DXPresentation
 			}catch{
 				MessageBox.Show("THR:");
 			}
-			bgVertexBuffer = new VertexBuffer(typeof(CustomVertex.TransformedColored),4,device,0,CustomVertex.TransformedColored.Format,Pool.Managed);
+			bgVertexBuffer = new VertexBuffer(typeof(CustomVertex.TransformedColored),4,device,Usage.None,CustomVertex.TransformedColored.Format,Pool.Managed);
 
 			CustomVertex.TransformedColored[] bgArray = new CustomVertex.TransformedColored[4];
 			bgArray[0].X     = 0;
@@ -217,7 +217,7 @@ namespace DXPresentation
 			bgArray[3].Rhw   = 1;
 			bgArray[3].Color = upper.ToArgb();
 
-			GraphicsStream stm = bgVertexBuffer.Lock(0,0,0);
+			GraphicsStream stm = bgVertexBuffer.Lock(0,0,LockFlags.None);
 			stm.Write(bgArray);
 			bgVertexBuffer.Unlock();
 			stm.Dispose();

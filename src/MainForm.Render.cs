@@ -84,7 +84,7 @@ namespace DXPresentation
                 device.Lights[1].OuterConeAngle = (float)(0.28f * spotLightSize);
                 device.Lights[1].Update();
                 device.Lights[0].Direction = dirV;
-                float percent = spotLightCounter / 20.0f;
+                float percent = spotLightCounter / (float)spotLightCounterMax;
                 device.Lights[0].Diffuse = Color.FromArgb(255, (int)(80 + 170 * percent), (int)(80 + 170 * percent), (int)(80 + 170 * percent));
                 device.Lights[0].Update();
             }
@@ -222,7 +222,7 @@ namespace DXPresentation
             }
             //--------------------------
             if (spotLightCounter > 0) spotLightCounter--;
-            float percent2 = 1.0f - spotLightCounter / 20.0f;
+            float percent2 = 1.0f - spotLightCounter / (float)spotLightCounterMax;
             if (bSpotLight == true)
             {
                 percent2 = 1.0f - (percent2 * 0.5f);
@@ -519,7 +519,7 @@ namespace DXPresentation
             // BGイメージ
             if (bgTexture != null && nowSlide.bgImageFile != "" && bgSprite != null)
             {
-                double percent = 1 - bgCounter / 10.0;
+                double percent = 1 - bgCounter / (double)bgCounterMax;
                 Color color = new Color();
                 if (nowSlide.bgImageColor == nowSlide.bgImageColor2)
                 {
@@ -1299,7 +1299,7 @@ namespace DXPresentation
             if (footerTexture != null && footerTexture.Disposed == false &&
                 nowSlide.footerImageFile != "" && footerSprite != null)
             {
-                double percent = 1 - footerCounter / 30.0;
+                double percent = 1 - footerCounter / (double)footerCounterMax;
                 percent = Math.Sqrt(percent);
                 Color frcol = Color.FromArgb((int)(percent * 255), 255, 255, 255);
                 int yOff = (int)(footerTextureInfo.Height * (1 - percent));
@@ -1383,7 +1383,7 @@ namespace DXPresentation
                 if (bDrawCursor == true)
                 {
                     if (cursorCounter > 0) cursorCounter--;
-                    int cursorAlpha = (int)((255 + 255 + 255) * (float)cursorCounter / 300.0f) + 32;
+                    int cursorAlpha = (int)((255 + 255 + 255) * (float)cursorCounter / cursorCounterMax) + 32;
                     if (cursorAlpha > 192)
                     {
                         cursorAlpha = 192;

@@ -179,7 +179,7 @@ namespace DXPresentation {
 		int AutoPlayInterval = 5;
 		string theNextWord = "";
 		double spotLightSize = 1.0;
-		int cursorCounter = 300;
+		int cursorCounter = cursorCounterMax;
 
 		bool bIntel950 = true;
 		private int webPercentage = 100;
@@ -788,7 +788,7 @@ namespace DXPresentation {
 		}
 
         private void DoRandomizeCam() {
-            this.rCamSwitcher = (this.rCamSwitcher == true) ? false : true;
+            this.rCamSwitcher = !this.rCamSwitcher;
             this.lensPos = this.lensPosTgt = this.finalLensPosTgt;
             this.lookatPos = this.lookatPosTgt = this.finalLookatPosTgt;
             //ビジュアル要素に合わせて、初期位置を変動させるとよいかも

@@ -607,7 +607,7 @@ namespace DXPresentation {
 				lensPos = lensPosTgt;
 				lookatPos = lookatPosTgt;
 
-				if (se.treeMode != 0) {
+				if (se.treeMode != CSlideElement.TREEMODE.NONE) {
 					int totalChildNumber = 0;
 					int counter = 0;
 					for (counter = 0; counter < TreeButtons.Count; counter++) {
