@@ -992,83 +992,83 @@ namespace DXPresentation
 			return true;
 		} // end of method
 		//-----------------------------------------------------------------------------
-		// Returns Flags corresponding to effects
+		// Returns the bit number of the effect (-1 if unknown)
 		//-----------------------------------------------------------------------------
-		private int GetEffectBit(string arg1) 
+		private int GetEffectBit(string effectName) 
 		{
 			int	Num = -1;
-			if (arg1=="slide") {Num = 0;}
-			else if (arg1=="trans") {Num = 1;}
-			else if (arg1=="spin") {Num = 2;}
-			else if (arg1=="spiny") {Num = 27;}
+			if (effectName=="slide") {Num = 0;}
+			else if (effectName=="trans") {Num = 1;}
+			else if (effectName=="spin") {Num = 2;}
+			else if (effectName=="spiny") {Num = 27;}
 			//-----------------------------------------------------------------------------
 			// カメラが一定方向から遠ざかるエフェクト
 			//-----------------------------------------------------------------------------
-			else if (arg1=="teasecam") {Num = 4;}
-			else if (arg1=="point2") {Num = 3;}
-			else if (arg1=="point") {Num = 5;}
-			else if (arg1=="fade") {Num = 6;}
-			else if (arg1=="away") {Num = 7;}
-			else if (arg1=="slip") {Num = 25;}
+			else if (effectName=="teasecam") {Num = 4;}
+			else if (effectName=="point2") {Num = 3;}
+			else if (effectName=="point") {Num = 5;}
+			else if (effectName=="fade") {Num = 6;}
+			else if (effectName=="away") {Num = 7;}
+			else if (effectName=="slip") {Num = 25;}
 			//-----------------------------------------------------------------------------
 			// カメラが4方向からステージに飛んでくるエフェクト
 			//-----------------------------------------------------------------------------
-			else if (arg1=="rand") {Num = 8;} 
+			else if (effectName=="rand") {Num = 8;} 
 			//-----------------------------------------------------------------------------
 			// １次元モーションブラー系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="blur") {Num = 9;}
+			else if (effectName=="blur") {Num = 9;}
 			//-----------------------------------------------------------------------------
 			// カメラが調整する系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="revcam") {Num = 10;}
-			else if (arg1=="pancam") {Num = 11;}
-			else if (arg1=="spincam") {Num = 12;}
+			else if (effectName=="revcam") {Num = 10;}
+			else if (effectName=="pancam") {Num = 11;}
+			else if (effectName=="spincam") {Num = 12;}
 			//-----------------------------------------------------------------------------
 			// スロー系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="slow") {Num = 13;}
+			else if (effectName=="slow") {Num = 13;}
 			//-----------------------------------------------------------------------------
 			// ３次元モーションブラー系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="dissolve") {Num = 14;}
-			else if (arg1=="shadow") {Num = 15;}
-			else if (arg1=="trick1") {Num = 16;}
+			else if (effectName=="dissolve") {Num = 14;}
+			else if (effectName=="shadow") {Num = 15;}
+			else if (effectName=="trick1") {Num = 16;}
 			//-----------------------------------------------------------------------------
 			// 特殊スウィング系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="swingcam") {Num = 17;}
+			else if (effectName=="swingcam") {Num = 17;}
 			//-----------------------------------------------------------------------------
 			// カット切り替えスウィング系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="cutswingcam") {Num = 19;}
-			else if (arg1=="dollyupcam") {Num = 18;}
-			else if (arg1=="randomwords") {Num = 20;}
-			else if (arg1=="randomfade") {Num = 24;}
+			else if (effectName=="cutswingcam") {Num = 19;}
+			else if (effectName=="dollyupcam") {Num = 18;}
+			else if (effectName=="randomwords") {Num = 20;}
+			else if (effectName=="randomfade") {Num = 24;}
 			//-----------------------------------------------------------------------------
 			// 拡張モーションブラー系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="blast") {Num = 21;}
+			else if (effectName=="blast") {Num = 21;}
 			//-----------------------------------------------------------------------------
 			// 逆光系
 			//-----------------------------------------------------------------------------
-			else if (arg1=="backlight") {Num = 22;}
+			else if (effectName=="backlight") {Num = 22;}
 			//-----------------------------------------------------------------------------
 			// 回転＆遠距離視点
 			//-----------------------------------------------------------------------------
-			else if (arg1=="point3") {Num = 23;}
+			else if (effectName=="point3") {Num = 23;}
 			//-----------------------------------------------------------------------------
 			// テキストスプリング
 			//-----------------------------------------------------------------------------
-			else if (arg1=="spring") {Num = 26;}
+			else if (effectName=="spring") {Num = 26;}
 			//-----------------------------------------------------------------------------
 			// 変化なし
 			//-----------------------------------------------------------------------------
-			else if (arg1=="stay") {Num = 28;}
+			else if (effectName=="stay") {Num = 28;}
 			//-----------------------------------------------------------------------------
             // Fxエフェクトチェック
             //-----------------------------------------------------------------------------
-            if ( arg1.IndexOf("fx") == 0 ){
+            if ( effectName.IndexOf("fx") == 0 ){
                 bHasExistFxEffect = true;
             }
 			return Num;

@@ -15,7 +15,7 @@ namespace DXPresentation
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-	private void theInputFromKeyboard( string s, int val,
+	private void theInputFromKeyboard( string s, int keyValue,
 					   bool bAlt, bool bControl, bool bShift )
 	{
 	    // Presenter
@@ -111,45 +111,45 @@ namespace DXPresentation
 		else {
 		    // not tree rendering
 		    int newpage = -1; // invalid page number
-		    int dironly = 0;
+		    int dir = 0;
 
 		    if ( s == "Left" || s == "Back" || s == "PageUp" ) {
 			newpage = currentPage - 1;
-			dironly = -1;
+			dir = -1;
 		    }
 		    else
 			if ( s == "Right" || s == "Space" || s == "Next" ) {
 			    if ( ! IsThereHiddenItems() ) {
 				newpage = currentPage + 1;
-				dironly = 1;
+				dir = 1;
 			    }
 			}
 			else
 			    if ( s == "Right, Shift" ) {
 				newpage = currentPage + 10;
-				dironly = 1;
+				dir = 1;
 			    }
 			    else
 				if ( s == "Left, Shift" ) {
 				    newpage = currentPage - 10; 
-				    dironly = -1;
+				    dir = -1;
 				}
 				else
 				    if ( s == "Right, Control" ) {
 					newpage = NextLabel( true );
 					if ( newpage == -1 )
 					    return;
-					dironly = 1;
+					dir = 1;
 				    }
 				    else
 					if ( s == "Left, Control" ) {
 					    newpage = NextLabel( false );
 					    if ( newpage == -1 )
 						return;
-					    dironly = -1;
+					    dir = -1;
 					}
 
-		    if ( dironly != 0 ) {
+		    if ( dir != 0 ) {
 
 			if ( bDisplayIndex ) {
 			    bDisplayIndex = false;
@@ -164,18 +164,18 @@ namespace DXPresentation
 			slide.GetSlideElement( newpage, ref se );
 			
 			if ( se.treeMode == CSlideElement.TREEMODE.NONE ) {
-			    SetPageWithDir( newpage, dironly );
+			    SetPageWithDir( newpage, dir );
 			}
 			else {
 			    // tree version
 			    currentPage = newpage;
-			    if ( dironly == -1 ) {
+			    if ( dir == -1 ) {
 				// left key pressed
 				EscapeTreeTopRoot();
 			    }
 			    else {
 				if ( se.treeMode == CSlideElement.TREEMODE.STARTTREE ) {
-				    SetPageWithDir( newpage, dironly );
+				    SetPageWithDir( newpage, dir );
 				}
 				else {
 				    EscapeTreeTopRoot();
@@ -239,7 +239,7 @@ namespace DXPresentation
 		    }
 		    else {
 			if ( ! bAlt &&  ! bControl ) {
-			    GotoLabel( val );
+			    GotoLabel( keyValue );
 			}
 		    }
 

@@ -828,7 +828,7 @@ namespace DXPresentation
             minX = r;
             maxX = r;
 
-            SetupText_local(this.meshes, s, this.currentPage * this.thePageWidth, ref maxX, ref minX, ref maxY, ref minY, true);
+            SetupText_local(this.meshes, s, this.currentPage * this.thePageWidth, ref minX, ref maxX, ref minY, ref maxY, true);
 
             if ((s.effect & (int)CSlideElement.E2_EFFECT.E_INHERIT_TEXT_POSITION) != 0)
             {
