@@ -110,7 +110,7 @@ namespace Microsoft.DirectX.AudioVideoPlayback
             }
             if (frame == null || frame.Disposed)
             {
-                frame = new Texture(videoSize);
+                frame = new Texture();
             }
             TextureReadyToRender?.Invoke(this, new TextureRenderEventArgs(frame));
         }

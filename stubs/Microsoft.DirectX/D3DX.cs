@@ -554,21 +554,13 @@ namespace Microsoft.DirectX.Direct3D
 
     public sealed class EffectHandle
     {
-        private readonly string name;
-
-        private EffectHandle(string name)
+        private EffectHandle()
         {
-            this.name = name;
         }
 
         public static implicit operator EffectHandle(string name)
         {
-            return new EffectHandle(name);
-        }
-
-        public override string ToString()
-        {
-            return name;
+            return new EffectHandle();
         }
     }
 
@@ -592,12 +584,14 @@ namespace Microsoft.DirectX.Direct3D
     {
         public static Texture FromFile(Device device, string srcFile)
         {
-            return new Texture(ReadImageSize(srcFile));
+            ReadImageSize(srcFile);
+            return new Texture();
         }
 
         public static Texture FromFile(Device device, string srcFile, int width, int height, int mipLevels, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey)
         {
-            return new Texture(ReadImageSize(srcFile));
+            ReadImageSize(srcFile);
+            return new Texture();
         }
 
         public static ImageInformation ImageInformationFromFile(string srcFile)

@@ -287,12 +287,9 @@ namespace Microsoft.DirectX.Direct3D
 
     public sealed class Texture : BaseTexture, IDisposable
     {
-        internal Texture(Size size)
+        internal Texture()
         {
-            Size = size;
         }
-
-        internal Size Size { get; }
 
         public bool Disposed { get; private set; }
 
