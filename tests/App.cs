@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace DXPresentation.Tests
     static class App
     {
         static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
-        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        internal const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         // settings.ini beside the program: each test starts without it
         public static readonly string Settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.ini");
 
@@ -33,7 +34,7 @@ namespace DXPresentation.Tests
                 File.Delete(Settings);
                 try { body(); }
                 catch (Exception e) { error = e; }
-                foreach (Form f in new FormCollectionCopy()) f.Dispose();
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
                 done.Set();
             });
             if (!done.Wait(TimeSpan.FromSeconds(120))) throw new TimeoutException("the UI did not return");
@@ -163,7 +164,7 @@ namespace DXPresentation.Tests
             t.Interval = 50;
             t.Tick += (s, e) =>
             {
-                foreach (Form w in new FormCollectionCopy())
+                foreach (Form w in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (w.GetType().Name == typeName && w.Visible)
                     {
@@ -175,14 +176,6 @@ namespace DXPresentation.Tests
                 }
             };
             t.Start();
-        }
-
-        class FormCollectionCopy : System.Collections.Generic.List<Form>
-        {
-            public FormCollectionCopy()
-            {
-                foreach (Form f in Application.OpenForms) Add(f);
-            }
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,21 +11,18 @@ namespace DXPresentation.Tests
 {
     public class FileTests
     {
-        static readonly string ini = App.Settings;
-
         // runs a UI body with settings.ini beside the program set to text
         static void WithSettings(string text, Action body)
         {
-            App.Ui(() => { File.WriteAllText(ini, text); body(); });
+            App.Ui(() => { File.WriteAllText(App.Settings, text); body(); });
         }
 
         // holds Ctrl+Shift down as Mono's X11 keyboard state sees it
         static void CtrlShift(bool down)
         {
-            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-            object driver = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetField("driver", all).GetValue(null);
-            object keyboard = driver.GetType().GetField("Keyboard", all).GetValue(driver);
-            byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", all).GetValue(keyboard);
+            object driver = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetField("driver", App.All).GetValue(null);
+            object keyboard = driver.GetType().GetField("Keyboard", App.All).GetValue(driver);
+            byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", App.All).GetValue(keyboard);
             keys[0x10] = keys[0x11] = (byte)(down ? 0x80 : 0);
         }
 
@@ -68,9 +64,7 @@ namespace DXPresentation.Tests
                 Assert.True(file.DropDown.Visible);
                 file.HideDropDown();
                 Assert.EndsWith("(4/4) [] - DXPresentation", f.Text);
-                CSlideElement leaf = null;
-                App.Get<CSlide>(f, "slide").GetSlideElement(2, ref leaf);
-                Assert.Equal(1 << 2, leaf.effect);
+                Assert.Equal(1 << 2, ScriptTests.Se(f, 2).effect);
                 f.Close();
             });
         }
@@ -218,7 +212,7 @@ namespace DXPresentation.Tests
                 Assert.True(App.Get<bool>(f, "bDisplayNextWord"));
                 f.Size = new Size(700, 500);
                 f.Close();
-                string[] saved = File.ReadAllLines(ini);
+                string[] saved = File.ReadAllLines(App.Settings);
                 Assert.Contains("mainFormRect=30,40,700,500", saved);
                 Assert.Contains("bDisplayNextWord=TRUE", saved);
                 Assert.Contains("textEditorArg=-x %F", saved);
@@ -282,7 +276,7 @@ namespace DXPresentation.Tests
                 App.Key(f, Keys.End);
                 Assert.False(File.Exists(Path.Combine(tmp, "_out.bmp")));
                 f.Close();
-                Assert.Contains("bSideShow=TRUE", File.ReadAllLines(ini));
+                Assert.Contains("bSideShow=TRUE", File.ReadAllLines(App.Settings));
             });
             }
             finally

@@ -13,7 +13,7 @@ namespace DXPresentation.Tests
 {
     public class MediaTests
     {
-        static byte[] Cat(params object[] parts)
+        static byte[] Concat(params object[] parts)
         {
             return parts.SelectMany(p => p is string ? Encoding.ASCII.GetBytes((string)p) : (byte[])p).ToArray();
         }
@@ -23,25 +23,25 @@ namespace DXPresentation.Tests
             return v.SelectMany(BitConverter.GetBytes).ToArray();
         }
 
-        static byte[] Ck(string id, params object[] data)
+        static byte[] Chunk(string id, params object[] data)
         {
-            byte[] d = Cat(data);
-            return Cat(id, BitConverter.GetBytes(d.Length), d);
+            byte[] d = Concat(data);
+            return Concat(id, BitConverter.GetBytes(d.Length), d);
         }
 
         // a 32x24 AVI with no frame data: its header says frames * usec long
         static void Avi(string path, int frames, int usec)
         {
-            File.WriteAllBytes(path, Ck("RIFF", "AVI ", Ck("LIST", "hdrl", Ck("avih", Ints(usec, 0, 0, 0x10, frames, 0, 1, 0, 32, 24, 0, 0, 0, 0)),
-                Ck("LIST", "strl", Ck("strh", "vidsDIB ", Ints(0, 0, 0, 1, 1000000 / usec, 0, frames, 0, 0, 0, 0, 24 << 16 | 32)),
-                Ck("strf", Ints(40, 32, 24, 24 << 16 | 1, 0, 0, 0, 0, 0, 0)))), Ck("LIST", "movi")));
+            File.WriteAllBytes(path, Chunk("RIFF", "AVI ", Chunk("LIST", "hdrl", Chunk("avih", Ints(usec, 0, 0, 0x10, frames, 0, 1, 0, 32, 24, 0, 0, 0, 0)),
+                Chunk("LIST", "strl", Chunk("strh", "vidsDIB ", Ints(0, 0, 0, 1, 1000000 / usec, 0, frames, 0, 0, 0, 0, 24 << 16 | 32)),
+                Chunk("strf", Ints(40, 32, 24, 24 << 16 | 1, 0, 0, 0, 0, 0, 0)))), Chunk("LIST", "movi")));
         }
 
         // 8 kHz 8-bit mono silence
         static void Wav(string path, double seconds)
         {
             int n = (int)(seconds * 8000);
-            File.WriteAllBytes(path, Ck("RIFF", "WAVE", Ck("fmt ", Ints(0x00010001, 8000, 8000, 0x00080001)), Ck("data", new byte[n])));
+            File.WriteAllBytes(path, Chunk("RIFF", "WAVE", Chunk("fmt ", Ints(0x00010001, 8000, 8000, 0x00080001)), Chunk("data", new byte[n])));
         }
 
         // closes every message box while it lives, keeping their texts

@@ -12,7 +12,7 @@ namespace DXPresentation.Tests
 {
     public class ScriptTests
     {
-        static CSlideElement Se(MainForm f, int page)
+        internal static CSlideElement Se(MainForm f, int page)
         {
             CSlideElement se = null;
             Assert.True(App.Get<CSlide>(f, "slide").GetSlideElement(page, ref se));
@@ -75,12 +75,12 @@ namespace DXPresentation.Tests
                 Assert.Equal("OnetwoABM", string.Concat(m.Cast<object>().Select(x => App.Get(x, "moji"))));
                 Assert.True(F(m[0], "ty") > F(m[3], "ty"));
                 Assert.Equal(m.Cast<object>().Max(x => F(x, "tx") + F(x, "incx")) / 2, App.Get<Vector3>(f, "lensPosTgt").X, 3);
-                Func<string> hidden = () => string.Concat(m.Cast<object>().Select(x => (bool)App.Get(x, "hidden") ? "h" : "-"));
+                Func<string> hidden = () => string.Concat(m.Cast<object>().Select(x => App.Get<bool>(x, "hidden") ? "h" : "-"));
                 Assert.Equal("------hh-", hidden());
 
                 object monta = m[8];
                 ClickAt(f, new Vector3(F(monta, "x") + F(monta, "incx") / 2, F(monta, "y") + 0.3f * F(f, "lineSpacing"), F(monta, "z")));
-                Assert.False((bool)App.Get(monta, "montaEnable"));
+                Assert.False(App.Get<bool>(monta, "montaEnable"));
                 Assert.Equal(0, App.Page(f));
 
                 App.Key(f, Keys.Right);
@@ -104,10 +104,10 @@ namespace DXPresentation.Tests
                 Assert.Equal(new object[] { 1, 3 }, Se(f, 0).childrenIndex.ToArray());
                 Assert.Equal(new object[] { 2 }, Se(f, 1).childrenIndex.ToArray());
                 ArrayList buttons = App.Get<ArrayList>(f, "TreeButtons");
-                Assert.Equal(new[] { 0, 1, 3 }, buttons.Cast<object>().Select(b => (int)App.Get(b, "pageIndex")));
+                Assert.Equal(new[] { 0, 1, 3 }, buttons.Cast<object>().Select(b => App.Get<int>(b, "pageIndex")));
 
                 object a = buttons[1];
-                for (int i = 0; i < 150 && (int)App.Get(a, "alpha") < 255; i++) App.Pump(20);
+                for (int i = 0; i < 150 && App.Get<int>(a, "alpha") < 255; i++) App.Pump(20);
                 Vector3 pos = App.Get<Vector3>(a, "pos");
                 ClickAt(f, new Vector3((F(a, "maxx") + F(a, "minx")) / 2 + pos.X, F(a, "miny") - 0.1f + pos.Y, 0.1f + pos.Z));
                 Assert.Equal(1, App.Page(f));
@@ -161,7 +161,7 @@ namespace DXPresentation.Tests
         }
 
         [Fact]
-        public void Random_words_fade_out_to_zero()
+        public void Random_words_fade_one_step_at_a_time()
         {
             object word = Activator.CreateInstance(typeof(MainForm).GetNestedType("FMesh", System.Reflection.BindingFlags.NonPublic), true);
             App.Set(word, "mojiAlpha", 25);

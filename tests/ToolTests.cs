@@ -15,9 +15,7 @@ namespace DXPresentation.Tests
 
         static System.Collections.ArrayList Graf(MainForm f)
         {
-            CSlideElement se = null;
-            App.Get<CSlide>(f, "slide").GetSlideElement(App.Page(f), ref se);
-            return se.graf;
+            return ScriptTests.Se(f, App.Page(f)).graf;
         }
 
         static bool Checked(MainForm f, string name)

@@ -9,11 +9,9 @@ namespace DXPresentation.Tests
     // Presenter windows and dialogs
     public class WindowTests
     {
-        static readonly string ini = App.Settings;
-
         static string Text(Form w, string label)
         {
-            return ((Control)App.Get(w, label)).Text;
+            return App.Get<Control>(w, label).Text;
         }
 
         [Fact]
@@ -42,7 +40,7 @@ namespace DXPresentation.Tests
             App.Ui(() =>
             {
                 App.Folder(".starttimekeeper\nFirst\n");
-                File.WriteAllText(ini, "bTimeKeeper=TRUE\n");
+                File.WriteAllText(App.Settings, "bTimeKeeper=TRUE\n");
                 MainForm f = App.Start();
                 TimeKeeper t = App.Get<TimeKeeper>(f, "timeKeeper");
                 Assert.True(t.Visible && t.isStarted());
@@ -228,7 +226,7 @@ namespace DXPresentation.Tests
                 App.Click(f, "configToolStripMenuItem_Click");
                 Assert.True(App.Get<bool>(f, "bAntiAlias"));
                 f.Close();
-                string saved = File.ReadAllText(ini);
+                string saved = File.ReadAllText(App.Settings);
                 foreach (string line in new[] { "bAntiAlias=TRUE", "bDisplayNextWord=TRUE", "bIntel950=TRUE", "textEditorPath=ed", "textEditorArg=+%L %F" })
                     Assert.Contains(line, saved);
             });
@@ -256,7 +254,7 @@ namespace DXPresentation.Tests
                 MainForm f = App.Start("First\n");
                 App.Click(f, "quitToolStripMenuItem_Click");
                 Assert.True(f.IsDisposed);
-                Assert.Contains("mainFormRect=", File.ReadAllText(ini));
+                Assert.Contains("mainFormRect=", File.ReadAllText(App.Settings));
             });
         }
     }
