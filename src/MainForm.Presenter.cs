@@ -93,7 +93,7 @@ namespace DXPresentation
         }
 
         /// <summary>
-        ///  ミラーウィンドウ開始 2nd  (collab with console state)
+        ///  ミラーウィンドウ開始 2nd
         /// </summary>
         private void secondDisplayToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
@@ -101,7 +101,7 @@ namespace DXPresentation
         }
 
         /// <summary>
-        /// ミラーウィンドウ開始 2nd  (collab with console state)
+        /// ミラーウィンドウ開始
         /// </summary>
         private void mirror2ToolStripMenuItem_Click_1(object sender, System.EventArgs e)
         {
