@@ -483,10 +483,8 @@ namespace DXPresentation
                 percent = (float)flashTimer / (float)flashTimerMax * 1.0f;
 
                 Color c1, c2;
-                c1 = new Color();
                 c1 = Color.FromArgb(40, (int)(color1.R * percent),
                     (int)(color1.G * percent), (int)(color1.B * percent));
-                c2 = new Color();
                 c2 = Color.FromArgb(40, (int)color2.R,
                     (int)color2.G, (int)color2.B);
 
@@ -500,11 +498,9 @@ namespace DXPresentation
                 device.Clear(ClearFlags.Target | ClearFlags.ZBuffer, color1, 1.0f, 0);
 
                 Color c1, c2;
-                c1 = new Color();
                 float percent = 1.0f;
                 c1 = Color.FromArgb((int)(color1.R * percent),
                     (int)(color1.G * percent), (int)(color1.B * percent));
-                c2 = new Color();
                 c2 = Color.FromArgb((int)color2.R,
                     (int)color2.G, (int)color2.B);
 
